@@ -1,0 +1,93 @@
+using UnityEngine;
+
+[System.Serializable]
+public class EnemyCannonLauncher : MonoBehaviour {
+    
+    public Rigidbody projectile;
+	public float initialSpeed = 20;
+	int trajectory = 18;
+	ContactPoint previousHitVector;
+	Vector3	distFromPlayer	= Vector3.zero;
+	Vector3 distFromHit	= Vector3.zero;
+	float cannonWobble;
+    public GameObject fireEffect;
+	public AudioClip fireSound;
+	 public Transform gun;
+
+
+	public virtual void Awake(){
+		// Each cannon starts with its own upward speed, an int from 15 to 19, since the int
+		// overload of Random.Range excludes its upper bound.
+		trajectory = Random.Range(15,20);
+	}
+
+
+	/// <summary>
+	/// Aim is corrected from the last reported landing point, compared with the player only by
+	/// horizontal distance from this cannon.
+	/// </summary>
+	public virtual void Fire ( Transform player ) {
+		
+		
+		
+		audio.PlayOneShot ( fireSound );
+		//find horizontal distance to player
+		distFromPlayer.x = player.position.x - transform.position.x;
+		distFromPlayer.z = player.position.z - transform.position.z;
+		
+		//find horizontal distance to the previous hit
+		distFromHit.x = previousHitVector.point.x - transform.position.x;
+		distFromHit.z = previousHitVector.point.z - transform.position.z;
+		
+		
+		//instantiate fireEffect at the gun
+		GameObject temp = (GameObject)Instantiate(fireEffect, gun.transform.position, gun.transform.rotation);
+		//Destoy the effect after three seconds
+        Destroy(temp, 3.0f); 
+		
+		//if the previous hit was more than three away from the player 
+		if ( Mathf.Abs(distFromHit.magnitude - distFromPlayer.magnitude) > 3) {
+			//if the shot went beyond the player, lower the trajectory
+			if ( distFromHit.magnitude	>	distFromPlayer.magnitude ) {
+				
+			// The cast truncates toward zero, so a random drop of 0.5 to 8 lowers an upward speed
+			// of 18 to somewhere between 10 and 17.
+			trajectory		=	(int)(trajectory - Random.Range (0.5f,8.0f));
+			}
+
+			//if the shot fell short of the player, raise the trajectory
+			if ( distFromHit.magnitude	<	distFromPlayer.magnitude ) {
+				
+			trajectory		=	(int)(trajectory + Random.Range (0.5f,8.0f));
+			}
+			//create a wobble
+			cannonWobble = Random.Range(-2.0f, 2.0f);
+			}
+			//if the shot is within 3 of the player
+			else{
+				cannonWobble = Random.Range(-1.0f, 1.0f);
+			}
+       		// The spawn point is pushed 1 unit along world z from the gun.
+       		Vector3 startPos=gun.position;
+			startPos.z+=1.0f;
+       		Rigidbody clone;
+//intantiate the projectile
+          	clone = (Rigidbody)Instantiate(projectile, startPos, transform.rotation);
+          	// Velocity is in this cannon's local axes: x is wobble, y is the upward trajectory, z
+          	// is the forward speed.
+          	clone.velocity = transform.TransformDirection(new Vector3(cannonWobble,trajectory, initialSpeed));//apply the speed and cannonWobble
+			//set the projectile to belong to cannon, so it can report where it hit
+			((EnemyCannonBall)clone.GetComponent( typeof(EnemyCannonBall) )).SetOwner(this.gameObject);
+			  // Ignore collisions
+      			
+			    Physics.IgnoreCollision( clone.collider, transform.root.collider);
+		}
+		
+	
+	/// <summary>
+	/// Called by the cannon ball on impact; only the latest hit is kept.
+	/// </summary>
+	public virtual void SetPreviousHit ( ContactPoint hit ) {
+		previousHitVector = hit;
+	}
+}
