@@ -12,6 +12,7 @@ public static class Game
 		PlayerPrefs.SetString("level", level == "dip" ? "mine" : level);
 		PlayerPrefs.SetString("team", team ?? "");
 		PlayerPrefs.SetInt("gamemode", mode);
+		Time.time = 0;
 		Time.timeScale = 1;
 		Scenes.MenuOpened = false;
 		Engine.SceneBuilder = Scenes.Build;
