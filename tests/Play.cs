@@ -24,7 +24,7 @@ static class Play
 			Engine.SceneBuilder = n => { Scenes.Build(n); if (GameObject.Find("SpawnPoint")) setup(Spawn); };
 			Engine.Load(Engine.LoadedLevel);
 		}
-		return Spawn;
+		return (SpawnPoint)UnityEngine.Object.FindObjectOfType(typeof(SpawnPoint));
 	}
 
 	public static SpawnPoint Spawn { get { return GameObject.Find("SpawnPoint").GetComponent<SpawnPoint>(); } }
