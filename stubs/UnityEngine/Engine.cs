@@ -125,6 +125,7 @@ namespace UnityEngine
 			objects.Clear();
 			timers.Clear();
 			destroys.Clear();
+			Drawn.Clear();
 			Physics.Reset();
 			LoadedLevel = level;
 			levelToLoad = -1;
