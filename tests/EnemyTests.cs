@@ -67,3 +67,136 @@ static class Setup
 		spawn.confedEnemyCannon = null;
 	}
 }
+
+public class CannonAndShipTests
+{
+	[Fact]
+	public void EnemyCannonIsPushedAlongItsRouteThenFires()
+	{
+		SpawnPoint spawn = Play.Start("dip");
+		Play.Until(() => Play.Live("confedEnemyCannon").Count == 1, 5);
+		GameObject cannon = Play.Live("confedEnemyCannon").Single();
+		Engine.Step();
+		Assert.Equal("cannonpush", cannon.animation.playing);
+		Play.Until(() => Play.Live("enemyBall").Count > 0, 20);
+		Assert.Equal(35, cannon.transform.position.z, 2.5);
+		Assert.Contains("enemyCannonFire", Engine.Sounds);
+		Assert.Contains("owner set", Play.Log);
+		GameObject ball = Play.Live("enemyBall").First();
+		Play.Until(() => !ball, 6);
+		Assert.Contains("ballLands", Engine.Sounds);
+	}
+
+	[Fact]
+	public void EnemyCannonCorrectsItsAimFromItsLastHit()
+	{
+		SpawnPoint spawn = Play.Start("dip");
+		spawn.SpawnCannon();
+		EnemyCannonLauncher launcher = Play.Live("confedEnemyCannon").Single().GetComponent<EnemyCannonLauncher>();
+		Transform player = Play.Player.transform;
+		float Shot()
+		{
+			launcher.Fire(player);
+			Rigidbody ball = Play.Live("enemyBall").Last().rigidbody;
+			return ball.velocity.y;
+		}
+		float level = Shot();
+		Assert.Equal(level, Shot());
+		launcher.SetPreviousHit(new ContactPoint { point = new Vector3(0, 0, -30) });
+		float lowered = Shot();
+		Assert.InRange(level - lowered, 1, 8);
+		launcher.SetPreviousHit(new ContactPoint { point = launcher.transform.position });
+		Assert.InRange(Shot() - lowered, 1, 8);
+	}
+
+	[Fact]
+	public void ShipSailsLaunchesBoatsFiresThenLeaves()
+	{
+		SpawnPoint spawn = Play.Start("harbour", setup: s => s.guiTimeOut = 1000);
+		spawn.SpawnShip();
+		GameObject ship = Play.Live("ship").Single();
+		Play.Until(() => Play.Log.Count(l => l == "new Boat") == 2, 60);
+		Assert.True(Vector3.Distance(ship.transform.position, new Vector3(40, 0, 45)) < 1.5f);
+		Assert.Contains("shipCannonFire", Engine.Sounds);
+		int score = 0;
+		Play.Until(() => { if (!ship) return true; score = spawn.GetScore(); return false; }, 40);
+		Assert.Equal(score + 1, spawn.GetScore());
+	}
+
+	[Fact]
+	public void BoatUnloadsItsMenOneByOneThenLeavesAndTheyFire()
+	{
+		SpawnPoint spawn = Play.Start("harbour", setup: s => s.guiTimeOut = 1000);
+		spawn.SpawnBoat();
+		GameObject boat = Play.Live("confedBoat").Single();
+		Transform[] men = { boat.transform.Find("man1"), boat.transform.Find("man2"), boat.transform.Find("man3") };
+		Play.Until(() => Play.Live("confedBoatGuy").Count == 1, 30);
+		Assert.False(men[0]);
+		Assert.True(men[1] && men[2]);
+		Play.Until(() => Play.Live("confedBoatGuy").Count == 2, 20);
+		Assert.False(men[1]);
+		int score = 0;
+		Play.Until(() => { if (!boat) return true; score = spawn.GetScore(); return false; }, 40);
+		Assert.Equal(score + 1, spawn.GetScore());
+		Assert.Equal(4, Play.Live("confedBoatGuy").Count);
+		GameObject guy = Play.Live("confedBoatGuy").First();
+		Play.Until(() => guy.animation.playing == "stand-fire", 20);
+		Assert.True(guy.transform.position.magnitude < 16);
+	}
+}
+
+public class SharkTests
+{
+	[Fact]
+	public void SharkShipSailsFiresAndLaunchesBoats()
+	{
+		SpawnPoint spawn = Play.Start("shark", setup: s => s.guiTimeOut = 1000);
+		Engine.Step();
+		spawn.SpawnSharkShip();
+		GameObject ship = Engine.LiveObjects().Single(o => o.GetComponent<SharkShip>() != null);
+		Play.Wait(2);
+		Assert.Empty(Play.Live("shipBall"));
+		Play.Until(() => Play.Live("confedSharkBoat").Count == 5, 30);
+		GameObject launched = Play.Live("confedSharkBoat").Last();
+		Assert.True(Vector3.Distance(launched.transform.position, ship.transform.position) < 8);
+		Play.Until(() => Play.Live("confedSharkBoat").Count == 6, 10);
+		Assert.Contains("shipCannonFire", Engine.Sounds);
+	}
+
+	[Fact]
+	public void SharkBoatsLandTheirCrewWhoFireAndRunOff()
+	{
+		SpawnPoint spawn = Play.Start("shark", setup: s => s.guiTimeOut = 1000);
+		Engine.Step();
+		sharkBoat boat = Play.Live("confedSharkBoat").First().GetComponent<sharkBoat>();
+		Play.Until(() => boat.GetNumOfMen() == 0, 15);
+		Assert.True(Vector3.Distance(boat.transform.position, new Vector3(-30, 0, 24)) < 1.5f);
+		Play.Until(() => Play.Live("confedSharkBoatGuy").Count == 16, 5);
+		Assert.Equal(4 + 16, Play.Field(spawn, "killTarget"));
+		GameObject guy = Play.Live("confedSharkBoatGuy").First();
+		Play.Until(() => guy.animation.playing == "stand-fire", 10);
+		Assert.True(guy.transform.position.magnitude < 15);
+		guy.transform.position = new Vector3(1, 0, 1);
+		Engine.Step();
+		Engine.Step();
+		Vector3 away = (new Vector3(8, 0, 10) - guy.transform.position).normalized;
+		Assert.True(Vector3.Distance(guy.transform.TransformDirection(Vector3.forward), away) < 0.05f);
+	}
+
+	[Fact]
+	public void SinkingAShipBoatThrowsOutOnlyTheMenStillAboard()
+	{
+		SpawnPoint spawn = Play.Start("shark", setup: s => s.guiTimeOut = 1000);
+		Engine.Step();
+		GameObject[] boats = Play.Live("confedSharkBoat").ToArray();
+		boats[0].SendMessage("ApplyDamage", 1000f);
+		Play.Wait(0.3f);
+		Assert.Equal(4, Play.Live("body").Count);
+		Play.Until(() => boats[1].GetComponent<sharkBoat>().GetNumOfMen() == 0, 15);
+		boats[1].SendMessage("ApplyDamage", 1000f);
+		Play.Wait(0.3f);
+		Assert.False(boats[1]);
+		Assert.Equal(4, Play.Live("body").Count);
+		Assert.Single(Play.Live("confedSharkBoatWreck"));
+	}
+}
