@@ -200,3 +200,119 @@ public class SharkTests
 		Assert.Single(Play.Live("confedSharkBoatWreck"));
 	}
 }
+
+public class DamageTests
+{
+	[Fact]
+	public void EveryReceiverDetonatesOnceWithSmokeScoreAndWreckage()
+	{
+		SpawnPoint spawn = Play.Start("harbour", setup: s => s.guiTimeOut = 1000);
+		spawn.SpawnSquad();
+		spawn.SpawnCannon();
+		spawn.SpawnBoat();
+		spawn.SpawnShip();
+		spawn.SpawnBoatGuy(new[] { "", "1", "2", "3", "4", "4" }.Select(k => GameObject.Find("boatguywaypoint1" + k).transform).ToArray());
+		Engine.Step();
+		Play.HitAll();
+		Play.HitAll();
+		Assert.All(Engine.LiveObjects().Where(o => o.name == "smoke" && o.transform.root != Play.Player.transform), smoke => Assert.True(smoke.particleEmitter.emit));
+		Play.Wait(0.6f);
+		Assert.Equal(12 + 1000, spawn.GetScore());
+		Assert.Single(Play.Live("legendaryKill"));
+		Assert.Equal(12, Play.Live("points").Count);
+		Assert.Equal(12, Engine.LiveObjects().Count(o => o.name == "smoke" && !o.particleEmitter.emit && o.transform.parent == null));
+		Assert.Equal(8 + 4 + 1, Play.Live("body").Count);
+		Assert.Equal(8 + 1, Play.Live("musket").Count);
+		Assert.Equal(2, Play.Live("wheel").Count);
+		Assert.Single(Play.Live("wreck"));
+		Assert.Single(Play.Live("shipWreck"));
+		Assert.Single(Play.Live("confedBoatWreck"));
+		Assert.Empty(Engine.LiveObjects().Where(o => o.Receivers().Any()));
+	}
+
+	[Theory]
+	[InlineData(false, 2, -0.5f, 50, -100)]
+	[InlineData(false, -3, 0.25f, -50, 200)]
+	[InlineData(true, 0.5f, -0.5f, 50, -50)]
+	[InlineData(true, 10, -4, 5, -12.5f)]
+	public void BodiesAreFlungByTheBlastOffset(bool officer, float x, float z, float flungX, float flungZ)
+	{
+		SpawnPoint spawn = Play.Start("dip", setup: s => s.guiTimeOut = 1000);
+		spawn.SpawnSquad();
+		Engine.Step();
+		GameObject unit = Engine.LiveObjects().First(o => officer ? o.GetComponent<SeekerLoopingOfficer>() != null : o.GetComponent<SeekerLoopingClone>() != null);
+		unit.SendMessage("SetExplosionPos", new Vector3(x, 0, z));
+		unit.SendMessage("ApplyDamage", 100f);
+		Play.Until(() => !unit, 1);
+		Rigidbody body = Play.Live("body").Single().rigidbody;
+		Assert.Equal(flungX, body.velocity.x, 0.01);
+		Assert.Equal(flungZ, body.velocity.z, 0.01);
+		Assert.True(body.velocity.y > 0);
+		Assert.Equal(body.velocity * 0.2f, Play.Live("musket").Single().rigidbody.velocity);
+	}
+}
+
+public class EffectTests
+{
+	[Fact]
+	public void WrecksBodiesAndEffectsFadeOnTheirTimers()
+	{
+		SpawnPoint spawn = Play.Start("harbour", setup: s => s.guiTimeOut = 1000);
+		spawn.SpawnSquad();
+		spawn.SpawnCannon();
+		spawn.SpawnShip();
+		Engine.Step();
+		Game.Fire();
+		Play.Wait(0.02f);
+		GameObject flash = Play.Live("fireEffect").Single();
+		Assert.Equal(new[] { 4f, 6f }, flash.particleEmitter.particles.Select(p => p.energy));
+		Assert.Equal(new Vector3(0, 0, 1), Play.Live("spark").Single().transform.position);
+		Play.HitAll();
+		Play.Wait(0.4f);
+		Vector3 wreckAt = Play.Live("wreck").Single().transform.position;
+		Play.Wait(1);
+		Assert.Empty(Play.Live("spark"));
+		Quaternion popup = Play.Live("points").First().transform.rotation;
+		Assert.InRange(popup.eulerAngles.y, 0.5f, 2);
+		Play.Wait(4);
+		Assert.Equal(wreckAt, Play.Live("ruin").Single().transform.position);
+		Assert.Empty(Play.Live("wreck"));
+		Play.Wait(4);
+		Assert.Single(Play.Live("shipWreck"));
+		Assert.Equal(8, Play.Live("musket").Count);
+		Play.Wait(1.2f);
+		Assert.Empty(Play.Live("shipWreck"));
+		Assert.Empty(Play.Live("musket"));
+		Assert.Empty(Play.Live("wheel"));
+		Assert.Equal(8, Play.Live("body").Count);
+		Play.Wait(20);
+		Assert.Empty(Play.Live("body"));
+		Assert.Empty(Play.Live("scream"));
+	}
+
+	[Fact]
+	public void ManualRotaterTurnsWithTheArrowKeys()
+	{
+		Play.Start("dip");
+		Transform loseCamera = GameObject.Find("LoseCamera").transform;
+		Engine.Step();
+		Game.Key("right");
+		Assert.Equal(0.02f, loseCamera.rotation.eulerAngles.y, 0.001);
+		Game.Key("up");
+		Assert.Equal(0.02f, loseCamera.rotation.eulerAngles.x, 0.001);
+	}
+
+	[Fact]
+	public void WaypointGizmosDrawEachColoursFlag()
+	{
+		Play.Start("harbour");
+		var icons = Engine.DrawGizmos();
+		Assert.Contains("blueflag.PNG (-30.0, 0.0, 80.0)", icons);
+		Assert.Contains("redflag.PNG (-25.0, 0.0, 75.0)", icons);
+		Assert.Contains("greenflag.PNG (45.0, 0.0, 45.0)", icons);
+		Assert.Contains("yellowflag.PNG (30.0, 0.0, 20.0)", icons);
+		Assert.Contains("orangeflag.PNG (80.0, 0.0, 100.0)", icons);
+		Play.Start("shark");
+		Assert.Contains("purpleflag.PNG (-8.0, 0.0, 10.0)", Engine.DrawGizmos());
+	}
+}

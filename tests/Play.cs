@@ -66,11 +66,12 @@ static class Play
 	public static void HitAll(float damage = 1000)
 	{
 		foreach (GameObject go in Engine.LiveObjects())
-			if (go.GetComponents().Any())
+			if (go.Receivers().Any())
 				go.SendMessage("ApplyDamage", damage);
 	}
 
-	static IEnumerable<Component> GetComponents(this GameObject go)
+	/// <summary>The enemies' damage receivers on this object.</summary>
+	public static IEnumerable<Component> Receivers(this GameObject go)
 	{
 		return new[] { typeof(DamageReceiver), typeof(OfficerDamageReceiver), typeof(CannonDamageReceiver), typeof(BoatDamageReceiver), typeof(DamageReceiverBoatGuy), typeof(ShipDamageReceiver), typeof(SharkBoatDamageReceiver) }
 			.Select(go.GetComponent).Where(c => c != null);
