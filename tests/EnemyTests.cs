@@ -291,6 +291,23 @@ public class EffectTests
 	}
 
 	[Fact]
+	public void DeadBodiesScreamNowAndThen()
+	{
+		Play.Start("dip", setup: s => s.guiTimeOut = 1000);
+		Rigidbody body = Play.Player.GetComponent<PlayerGun>().projectile;
+		body = GameObject.Find("SpawnPoint").GetComponent<SpawnPoint>().confedSquadMember.GetComponent<DamageReceiver>().deadReplacement;
+		int screams = 0;
+		for (int i = 0; i < 20; i++)
+		{
+			Object.Instantiate(body, Vector3.zero, Quaternion.identity);
+			Engine.Step();
+			screams += Play.Live("scream").Count;
+			Play.Wait(1);
+		}
+		Assert.InRange(screams, 1, 19);
+	}
+
+	[Fact]
 	public void ManualRotaterTurnsWithTheArrowKeys()
 	{
 		Play.Start("dip");

@@ -188,3 +188,49 @@ public class LevelSpawnTests
 		Assert.Single(Play.Live("tripleKill"));
 	}
 }
+
+public class WaveRuleTests
+{
+	[Theory]
+	[InlineData("dip", 2, 7, 1)]
+	[InlineData("dip", 20, 25, 4)]
+	[InlineData("dip", 30, 30, 2)]
+	[InlineData("shark", 2, 4, 1)]
+	[InlineData("shark", 10, 15, 15)]
+	[InlineData("shark", 20, 20, 10)]
+	public void FreeplayDifficultyRisesAfterEachWave(string level, int groups, int nextGroups, int nextFrequency)
+	{
+		SpawnPoint spawn = Play.Start(level, mode: 1, setup: s => { s.skirmishGroupNumber = s.sharkGroupNumber = groups; s.skirmishFreqNumber = 1; });
+		Play.Until(() => { Play.HitAll(); return Play.Field(spawn, "currentWave") == 1; }, groups + 10);
+		Assert.Equal(nextGroups, level == "shark" ? spawn.sharkGroupNumber : spawn.skirmishGroupNumber);
+		Assert.Equal(nextFrequency, spawn.skirmishFreqNumber);
+	}
+
+	[Fact]
+	public void AWaveCompletesOnlyOnceEveryCountedEnemyIsDead()
+	{
+		SpawnPoint spawn = Play.Start("dip", setup: s => { s.noInWaves = new[] { 1, 1 }; s.confedEnemyCannon = null; });
+		Play.Until(() => Play.Live("confedSoldier").Count == 7, 5);
+		GameObject last = Play.Live("confedSoldier").First();
+		foreach (GameObject go in Engine.LiveObjects().Where(o => o.Receivers().Any() && o != last))
+			go.SendMessage("ApplyDamage", 1000f);
+		Play.Wait(4);
+		Assert.False(Play.Drawn("Wave 1\ncomplete"));
+		last.SendMessage("ApplyDamage", 1000f);
+		Play.Until(() => Play.Drawn("Wave 1\ncomplete"), 1);
+	}
+
+	[Fact]
+	public void AWonLevelIsNotLostAfterwards()
+	{
+		SpawnPoint spawn = Play.Start("dip", setup: s => s.noInWaves = new[] { 1 });
+		Play.Until(() => Play.Live("confedSoldier").Count == 7, 5);
+		Play.HitAll();
+		Play.Until(() => spawn.CheckState(), 5);
+		Play.Player.SendMessage("ApplyDamage", 5000f);
+		Play.Wait(0.5f);
+		Assert.False(spawn.CheckPlayer());
+		Assert.True(Play.Drawn("Continue"));
+		Assert.DoesNotContain("unionLooseTune", Engine.Sounds);
+	}
+}

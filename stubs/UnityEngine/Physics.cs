@@ -96,30 +96,58 @@ namespace UnityEngine
 		internal static void Step(float dt)
 		{
 			Component[] live = Engine.LiveComponents().ToArray();
-			Collider[] colliders = live.OfType<Collider>().ToArray();
+			Rigidbody[] bodies = live.OfType<Rigidbody>().ToArray();
 			Terrain terrain = Terrain.activeTerrain;
 			var now = new HashSet<(Object, Object)>();
-			foreach (Rigidbody body in live.OfType<Rigidbody>())
+			foreach (Rigidbody body in bodies)
 			{
 				if (body.useGravity) body.velocity += gravity * dt;
 				body.transform.position += body.velocity * dt;
+				if (!terrain) continue;
 				Collider own = body.collider;
-				if (terrain)
+				float ground = terrain.GetPosition().y + terrain.height;
+				Vector3 bottom = own ? own.Centre - new Vector3(0, own.Extents.y, 0) : body.position;
+				if (bottom.y > ground) continue;
+				body.transform.position += new Vector3(0, ground - bottom.y, 0);
+				if (body.velocity.y < 0) body.velocity.y = 0;
+				if (Touch(now, body, terrain) && !body.gameObject.dying)
+					Hit(body.gameObject, terrain.gameObject, new ContactPoint { point = new Vector3(bottom.x, ground, bottom.z), normal = Vector3.up });
+			}
+			var shapes = live.OfType<Collider>().Select(c => (collider: c, centre: c.Centre, extents: c.Extents, root: c.transform.root)).ToArray();
+			// A grid of 10-unit cells on the ground plane, so each body looks only at the shapes near it.
+			var grid = new Dictionary<(int, int), List<int>>();
+			var everywhere = new List<int>();
+			for (int i = 0; i < shapes.Length; i++)
+			{
+				var cells = Cells(shapes[i].centre, shapes[i].extents);
+				if (cells == null) continue;
+				if (cells.Count() > 100) { everywhere.Add(i); continue; }
+				foreach (var cell in cells)
 				{
-					float ground = terrain.GetPosition().y + terrain.height;
-					Vector3 bottom = own ? own.Centre - new Vector3(0, own.Extents.y, 0) : body.position;
-					if (bottom.y <= ground)
-					{
-						body.transform.position += new Vector3(0, ground - bottom.y, 0);
-						if (body.velocity.y < 0) body.velocity.y = 0;
-						if (Touch(now, body, terrain) && !body.gameObject.dying)
-							Hit(body.gameObject, terrain.gameObject, new ContactPoint { point = new Vector3(bottom.x, ground, bottom.z), normal = Vector3.up });
-					}
+					if (!grid.TryGetValue(cell, out List<int> list)) grid[cell] = list = new List<int>();
+					list.Add(i);
 				}
+			}
+			int[] seen = new int[shapes.Length];
+			int stamp = 0;
+			foreach (Rigidbody body in bodies)
+			{
+				Collider own = body.collider;
 				if (!own || own.isTrigger) continue;
-				foreach (Collider other in colliders)
+				Transform root = body.transform.root;
+				Vector3 centre = own.Centre, extents = own.Extents;
+				var near = Cells(centre, extents);
+				if (near == null) continue;
+				stamp++;
+				foreach (int i in everywhere.Concat(near.SelectMany(cell => grid.TryGetValue(cell, out List<int> list) ? list : Enumerable.Empty<int>())))
 				{
-					if (other.gameObject.transform.root == body.transform.root || ignored.Contains((own, other)) || !own.Touches(other)) continue;
+					if (seen[i] == stamp) continue;
+					seen[i] = stamp;
+					var shape = shapes[i];
+					Vector3 d = shape.centre - centre, e = shape.extents + extents;
+					if (Mathf.Abs(d.x) > e.x || Mathf.Abs(d.y) > e.y || Mathf.Abs(d.z) > e.z || ReferenceEquals(shape.root, root)) continue;
+					Collider other = shape.collider;
+					if (ignored.Contains((own, other)) || !own.Touches(other)) continue;
 					if (!Touch(now, own, other) || body.gameObject.dying || other.gameObject.dying) continue;
 					if (other.isTrigger)
 					{
@@ -127,8 +155,8 @@ namespace UnityEngine
 						other.gameObject.SendMessage("OnTriggerEnter", own);
 						continue;
 					}
-					Vector3 point = other.ClosestPointOnBounds(own.Centre);
-					Vector3 normal = (own.Centre - point).normalized;
+					Vector3 point = other.ClosestPointOnBounds(centre);
+					Vector3 normal = (centre - point).normalized;
 					if (normal.magnitude == 0) normal = Vector3.up;
 					Hit(body.gameObject, other.gameObject, new ContactPoint { point = point, normal = normal });
 					Hit(other.gameObject, body.gameObject, new ContactPoint { point = point, normal = -normal });
@@ -136,6 +164,15 @@ namespace UnityEngine
 			}
 			touching.Clear();
 			touching.UnionWith(now);
+		}
+
+		static IEnumerable<(int, int)> Cells(Vector3 centre, Vector3 extents)
+		{
+			float x0 = (centre.x - extents.x) / 10, x1 = (centre.x + extents.x) / 10, z0 = (centre.z - extents.z) / 10, z1 = (centre.z + extents.z) / 10;
+			if (!(Mathf.Abs(x0) < 1e6f && Mathf.Abs(x1) < 1e6f && Mathf.Abs(z0) < 1e6f && Mathf.Abs(z1) < 1e6f)) return null;
+			return from x in Enumerable.Range((int)System.Math.Floor(x0), (int)System.Math.Floor(x1) - (int)System.Math.Floor(x0) + 1)
+				from z in Enumerable.Range((int)System.Math.Floor(z0), (int)System.Math.Floor(z1) - (int)System.Math.Floor(z0) + 1)
+				select (x, z);
 		}
 
 		// Records a touch this step; true when it was not touching in the last one.
