@@ -294,8 +294,7 @@ public class EffectTests
 	public void DeadBodiesScreamNowAndThen()
 	{
 		Play.Start("dip", setup: s => s.guiTimeOut = 1000);
-		Rigidbody body = Play.Player.GetComponent<PlayerGun>().projectile;
-		body = GameObject.Find("SpawnPoint").GetComponent<SpawnPoint>().confedSquadMember.GetComponent<DamageReceiver>().deadReplacement;
+		Rigidbody body = Play.Spawn.confedSquadMember.GetComponent<DamageReceiver>().deadReplacement;
 		int screams = 0;
 		for (int i = 0; i < 20; i++)
 		{
