@@ -90,5 +90,7 @@ public static class Game
 				default: Console.WriteLine("commands: wait S, fire, mouse DX DY, key NAME, click LABEL, look, list [TEXT]"); break;
 			}
 		}
+		// The engine writes the prefs when the program quits.
+		PlayerPrefs.Save();
 	}
 }

@@ -184,6 +184,15 @@ public class SharkTests
 	}
 
 	[Fact]
+	public void TheWaveEndsOnceBoatsAndCrewsAreDead()
+	{
+		SpawnPoint spawn = Play.Start("shark", setup: s => s.noInWaves = new[] { 1 });
+		Play.Until(() => Play.Live("confedSharkBoatGuy").Count == 16, 15);
+		Play.Until(() => { Play.HitAll(); return spawn.CheckState(); }, 10);
+		Assert.True(Play.Drawn("victory!"));
+	}
+
+	[Fact]
 	public void SinkingAShipBoatThrowsOutOnlyTheMenStillAboard()
 	{
 		SpawnPoint spawn = Play.Start("shark", setup: s => s.guiTimeOut = 1000);
@@ -227,7 +236,7 @@ public class DamageTests
 		Assert.Single(Play.Live("wreck"));
 		Assert.Single(Play.Live("shipWreck"));
 		Assert.Single(Play.Live("confedBoatWreck"));
-		Assert.Empty(Engine.LiveObjects().Where(o => o.Receivers().Any()));
+		Assert.DoesNotContain(Engine.LiveObjects(), o => o.Receivers().Any());
 	}
 
 	[Theory]

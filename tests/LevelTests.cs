@@ -107,6 +107,7 @@ public class LevelSpawnTests
 		Assert.True(Play.Drawn("victory!") && Play.Drawn("Continue") && Play.Drawn("highScoreText"));
 		Assert.True(Play.Drawn(spawn.GetScore().ToString()));
 		Assert.Equal(spawn.GetScore(), PlayerPrefs.GetInt("dipnormalhighscore"));
+		Assert.Contains("dipnormalhighscore\t" + spawn.GetScore(), System.IO.File.ReadAllLines("playerprefs.prefs"));
 		Assert.Contains("NEW HIGHSCORE", Play.Log);
 		Assert.Equal(1, PlayerPrefs.GetInt("chinalock"));
 		Assert.True(Screen.showCursor);
