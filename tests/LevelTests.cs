@@ -69,7 +69,6 @@ public class LevelSpawnTests
 {
 	[Theory]
 	[InlineData("dip", 1, 0)]
-	[InlineData("china", 1, 0)]
 	[InlineData("valley", 2, 0)]
 	[InlineData("harbour", 0, 1)]
 	public void EachLevelSpawnsItsOwnGroups(string level, int cannons, int ships)

@@ -69,9 +69,10 @@ namespace UnityEngine
 				if (result is IEnumerator routine && target is MonoBehaviour mb) Resume(mb, routine);
 				return result;
 			}
-			catch (TargetInvocationException e)
+			catch (Exception e)
 			{
-				Log(e.InnerException.ToString());
+				// As in the engine, a script's error is logged and the frame goes on.
+				Log((e is TargetInvocationException ? e.InnerException : e).ToString());
 				return null;
 			}
 		}
