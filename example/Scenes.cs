@@ -109,7 +109,7 @@ public static class Scenes
 	class Shared
 	{
 		public GameObject explosion, body, musket, musketSmoke, fireEffect, points, wreck, wheel, ruin;
-		public Rigidbody enemyBall, shipBall;
+		public Rigidbody cannonBall, enemyBall, shipBall;
 		public Transform[] boatLandings, crewLandings;
 	}
 
@@ -242,12 +242,18 @@ public static class Scenes
 		shared.explosion.AddComponent<explosion>().sound = Clip("explosionSound");
 		Engine.Prefab(shared.explosion);
 
-		shared.enemyBall = Ball("enemyBall", shared).rigidbody;
+		shared.cannonBall = Ball("cannonBall").rigidbody;
+		CannonBall cannonBall = shared.cannonBall.gameObject.AddComponent<CannonBall>();
+		cannonBall.explosion = shared.explosion;
+		GameObject splash = Make("splash", 0, 0, 0);
+		splash.AddComponent<ParticleEmitter>().emit = true;
+		cannonBall.waterExplosion = Engine.Prefab(Timed(splash, 2));
+		shared.enemyBall = Ball("enemyBall").rigidbody;
 		EnemyCannonBall enemyBall = shared.enemyBall.gameObject.AddComponent<EnemyCannonBall>();
 		enemyBall.explosion = shared.explosion;
 		enemyBall.fireSound = Clip("ballLands");
 		enemyBall.timeOut = 6;
-		shared.shipBall = Ball("shipBall", shared).rigidbody;
+		shared.shipBall = Ball("shipBall").rigidbody;
 		EnemyCannonBallShip shipBall = shared.shipBall.gameObject.AddComponent<EnemyCannonBallShip>();
 		shipBall.explosion = shared.explosion;
 		shipBall.fireSound = Clip("ballLands");
@@ -255,7 +261,7 @@ public static class Scenes
 		return shared;
 	}
 
-	static GameObject Ball(string name, Shared shared)
+	static GameObject Ball(string name)
 	{
 		GameObject ball = Make(name, 0, 0, 0);
 		ball.AddComponent<Rigidbody>();
@@ -268,7 +274,7 @@ public static class Scenes
 	static void Side(SpawnPoint spawn, string side, Shared shared)
 	{
 		bool union = side == "union";
-		GameObject player = PlayerCannon(side == "union" ? "union" : "confederate", shared);
+		GameObject player = PlayerCannon(union ? "union" : "confederate", shared);
 		GameObject flag = Engine.Prefab(Make(side + "Flag", 0, 0, 0));
 		GameObject officer = Officer(side + "Officer", false, shared);
 		GameObject flagOfficer = Officer(side + "FlagOfficer", true, shared);
@@ -298,18 +304,8 @@ public static class Scenes
 		Transform barrel = Make(team + "_barrel", 0, 1.2f, 0.5f, cannon.transform).transform;
 		Transform gun = Make("gun", 0, 0, 1.5f, barrel).transform;
 
-		GameObject ball = Make("cannonBall", 0, 0, 0);
-		ball.AddComponent<Rigidbody>();
-		ball.AddComponent<SphereCollider>().radius = 0.3f;
-		CannonBall cannonBall = ball.AddComponent<CannonBall>();
-		cannonBall.explosion = shared.explosion;
-		GameObject splash = Make("splash", 0, 0, 0);
-		splash.AddComponent<ParticleEmitter>().emit = true;
-		cannonBall.waterExplosion = Engine.Prefab(Timed(splash, 2));
-		Engine.Prefab(ball);
-
 		PlayerGun playerGun = cannon.AddComponent<PlayerGun>();
-		playerGun.projectile = ball.rigidbody;
+		playerGun.projectile = shared.cannonBall;
 		playerGun.fireEffect = shared.fireEffect;
 		playerGun.cannonFire = Clip("cannonFire");
 		playerGun.audioSrc = cannon.audio;
@@ -367,8 +363,9 @@ public static class Scenes
 	static GameObject EnemyCannon(string name, Shared shared)
 	{
 		GameObject cannon = Unit(name, 2, 2, 3);
-		cannon.AddComponent<SeekerLoopingCannon>().speed = 4;
-		cannon.GetComponent<SeekerLoopingCannon>().loop = false;
+		SeekerLoopingCannon seeker = cannon.AddComponent<SeekerLoopingCannon>();
+		seeker.speed = 4;
+		seeker.loop = false;
 		EnemyCannonLauncher launcher = cannon.AddComponent<EnemyCannonLauncher>();
 		launcher.projectile = shared.enemyBall;
 		launcher.fireEffect = shared.fireEffect;
