@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 
@@ -40,40 +39,38 @@ namespace UnityEngine
 		internal static IEnumerable<Component> LiveComponents()
 		{
 			foreach (GameObject go in objects.ToArray())
-				if (go.inScene && !go.destroyed)
+				if (!go.destroyed)
 					foreach (Component c in go.components.ToArray())
 						if (!c.destroyed) yield return c;
 		}
 
-		public static IEnumerable<GameObject> LiveObjects() { return objects.Where(go => go.inScene && !go.destroyed).ToArray(); }
+		public static IEnumerable<GameObject> LiveObjects() { return objects.Where(go => !go.destroyed).ToArray(); }
 
 		/// <summary>Takes a tree out of the scene: a template that is not found or updated.</summary>
 		public static GameObject Prefab(GameObject root)
 		{
-			foreach (GameObject go in root.transform.Tree()) { go.inScene = false; objects.Remove(go); }
+			foreach (GameObject go in root.transform.Tree()) objects.Remove(go);
 			return root;
 		}
 
 		/// <summary>Calls the named method with no parameter or one; an object without it ignores the call.</summary>
-		internal static object Call(Component target, string name, object value = null)
+		internal static void Call(Component target, string name, object value = null)
 		{
-			if (!target) return null;
+			if (!target) return;
 			var key = (target.GetType(), name);
 			if (!methods.TryGetValue(key, out MethodInfo method))
 				methods[key] = method = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
 					.FirstOrDefault(m => m.Name == name && m.GetParameters().Length <= 1);
-			if (method == null || (method.GetParameters().Length == 1 && value == null)) return null;
+			if (method == null || (method.GetParameters().Length == 1 && value == null)) return;
 			try
 			{
 				object result = method.Invoke(target, method.GetParameters().Length == 1 ? new[] { value } : null);
 				if (result is IEnumerator routine && target is MonoBehaviour mb) Resume(mb, routine);
-				return result;
 			}
 			catch (Exception e)
 			{
 				// As in the engine, a script's error is logged and the frame goes on.
 				Log((e is TargetInvocationException ? e.InnerException : e).ToString());
-				return null;
 			}
 		}
 

@@ -99,7 +99,6 @@ namespace UnityEngine
 	public class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool inScene = true;
 		internal bool dying;
 		public Transform transform { get; private set; }
 
@@ -139,7 +138,7 @@ namespace UnityEngine
 		public static GameObject Find(string name)
 		{
 			foreach (GameObject go in Engine.objects)
-				if (go.inScene && !go.destroyed && go.name == name) return go;
+				if (!go.destroyed && go.name == name) return go;
 			return null;
 		}
 
