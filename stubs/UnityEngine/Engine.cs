@@ -119,8 +119,7 @@ namespace UnityEngine
 		/// <summary>Loads scene n: the old scene's objects are gone, the new ones all in place before the first Awake.</summary>
 		public static void Load(int level)
 		{
-			foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
-			objects.Clear();
+			foreach (GameObject go in objects.ToArray()) DestroyNow(go);
 			timers.Clear();
 			destroys.Clear();
 			Drawn.Clear();
