@@ -53,9 +53,7 @@ public class SharkShip : MonoBehaviour
 	public void  Update (  )
 	{
 		elapsedTime = Time.time - startTime;
-		// This subtracts the time since the last reset every frame, so the count falls faster over
-		// time and hits below zero after only a few frames; each boat spawn resets both values.
-		spawnBoatCountdown = (int)(spawnBoatCountdown - elapsedTime);
+		spawnBoatCountdown = (int)(spawnBoatInterval - elapsedTime);
 		
 		if (object.Equals(seekState, NEXTWAYPOINT))
 		{

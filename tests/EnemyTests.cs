@@ -159,7 +159,9 @@ public class SharkTests
 		Play.Until(() => Play.Live("confedSharkBoat").Count == 5, 30);
 		GameObject launched = Play.Live("confedSharkBoat").Last();
 		Assert.True(Vector3.Distance(launched.transform.position, ship.transform.position) < 8);
+		float first = Time.time;
 		Play.Until(() => Play.Live("confedSharkBoat").Count == 6, 10);
+		Assert.True(Time.time - first >= ship.GetComponent<SharkShip>().spawnBoatInterval);
 		Assert.Contains("shipCannonFire", Engine.Sounds);
 	}
 
