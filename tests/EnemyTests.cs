@@ -20,8 +20,10 @@ public class SquadTests
 			Assert.True(Vector3.Distance(soldier.transform.position, officer.transform.position) < 10);
 		Play.Until(() => (int)leader.GetState() != 0, 30);
 		Assert.Equal(endState, (int)leader.GetState());
+		Vector3 stopped = officer.transform.position;
 		Engine.Sounds.Clear();
 		Play.Wait(2);
+		Assert.True(Vector3.Distance(officer.transform.position, stopped) < 2);
 		Assert.Equal(flagMan ? "stand" : "stand-fire", officer.animation.playing);
 		Assert.Contains("musket", Engine.Sounds);
 		Assert.All(squad, s => Assert.Equal(1, (int)s.GetComponent<SeekerLoopingClone>().GetState()));

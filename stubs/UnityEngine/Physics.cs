@@ -110,6 +110,10 @@ namespace UnityEngine
 				if (bottom.y > ground) continue;
 				body.transform.position += new Vector3(0, ground - bottom.y, 0);
 				if (body.velocity.y < 0) body.velocity.y = 0;
+				// Friction of the default material (0.6): a body under gravity slows on the ground until it stops.
+				Vector3 slide = new Vector3(body.velocity.x, 0, body.velocity.z);
+				float stop = 0.6f * gravity.magnitude * dt;
+				if (body.useGravity) body.velocity -= slide.magnitude > stop ? slide.normalized * stop : slide;
 				if (Touch(now, body, terrain) && !body.gameObject.dying)
 					Hit(body.gameObject, terrain.gameObject, new ContactPoint { point = new Vector3(bottom.x, ground, bottom.z), normal = Vector3.up });
 			}
