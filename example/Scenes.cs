@@ -173,8 +173,8 @@ public static class Scenes
 		spawn.noInWaves = level == "shark" ? new[] { 2, 3 } : new[] { 2, 3, 4 };
 		spawn.waveTimes = new[] { 12, 10, 8 };
 		spawn.guiTimeOut = 3;
-		spawn.startingAmmo = 30;
-		spawn.ammoFillUP = 10;
+		spawn.startingAmmo = 40;
+		spawn.ammoFillUP = 15;
 		spawn.playerHealth = 1500;
 		spawn.playerPos = playerPos;
 		spawn.playerRot = Quaternion.identity;
@@ -245,6 +245,7 @@ public static class Scenes
 		shared.cannonBall = Ball("cannonBall").rigidbody;
 		CannonBall cannonBall = shared.cannonBall.gameObject.AddComponent<CannonBall>();
 		cannonBall.explosion = shared.explosion;
+		cannonBall.timeOut = 6;
 		GameObject splash = Make("splash", 0, 0, 0);
 		splash.AddComponent<ParticleEmitter>().emit = true;
 		cannonBall.waterExplosion = Engine.Prefab(Timed(splash, 2));
@@ -337,6 +338,7 @@ public static class Scenes
 			Make("cloneSpaceLeft_0" + i, -2.5f * i, 0, -3, officer.transform);
 		}
 		OfficerDamageReceiver receiver = officer.AddComponent<OfficerDamageReceiver>();
+		receiver.hitPoints = 20;
 		receiver.deadReplacement = shared.body.rigidbody;
 		receiver.weaponReplace = shared.musket;
 		receiver.pointsCombo = shared.points;
@@ -353,6 +355,7 @@ public static class Scenes
 		seeker.musketPos = Make("musketPos", 0.3f, 1.5f, 0.8f, soldier.transform).transform;
 		seeker.musketFireSnd = Clip("musket");
 		DamageReceiver receiver = soldier.AddComponent<DamageReceiver>();
+		receiver.hitPoints = 20;
 		receiver.deadReplacement = shared.body.rigidbody;
 		receiver.musketReplace = shared.musket;
 		receiver.pointsCombo = shared.points;
@@ -366,12 +369,14 @@ public static class Scenes
 		SeekerLoopingCannon seeker = cannon.AddComponent<SeekerLoopingCannon>();
 		seeker.speed = 4;
 		seeker.loop = false;
+		seeker.reloadTime = 4;
 		EnemyCannonLauncher launcher = cannon.AddComponent<EnemyCannonLauncher>();
 		launcher.projectile = shared.enemyBall;
 		launcher.fireEffect = shared.fireEffect;
 		launcher.fireSound = Clip("enemyCannonFire");
 		launcher.gun = Make("muzzle", 0, 1.2f, 2, cannon.transform).transform;
 		CannonDamageReceiver receiver = cannon.AddComponent<CannonDamageReceiver>();
+		receiver.hitPoints = 50;
 		receiver.deadReplacement = shared.wheel.rigidbody;
 		receiver.deadReplacement2 = shared.wheel.rigidbody;
 		receiver.deadCannon = shared.wreck;
@@ -387,6 +392,7 @@ public static class Scenes
 		seeker.speed = 6;
 		seeker.loop = false;
 		seeker.numberOfBoats = 2;
+		seeker.reloadTime = 4;
 		seeker.smooth = 2;
 		Launcher(ship, shared);
 		return Engine.Prefab(ShipReceiver(ship, shared));
@@ -398,6 +404,7 @@ public static class Scenes
 		SharkShip seeker = ship.AddComponent<SharkShip>();
 		seeker.speed = 6;
 		seeker.waypoint = route;
+		seeker.reloadTime = 4;
 		seeker.boatSpawnPoint = Make("boatSpawnPoint", 5, 0, 0, ship.transform).transform;
 		Launcher(ship, shared);
 		return Engine.Prefab(ShipReceiver(ship, shared));
@@ -458,6 +465,7 @@ public static class Scenes
 	static GameObject GuyReceiver(GameObject guy, Shared shared)
 	{
 		DamageReceiverBoatGuy receiver = guy.AddComponent<DamageReceiverBoatGuy>();
+		receiver.hitPoints = 20;
 		receiver.deadReplacement = shared.body.rigidbody;
 		receiver.musketReplace = shared.musket;
 		receiver.pointsCombo = shared.points;

@@ -87,6 +87,9 @@ public class CannonAndShipTests
 		GameObject ball = Play.Live("enemyBall").First();
 		Play.Until(() => !ball, 6);
 		Assert.Contains("ballLands", Engine.Sounds);
+		Play.Wait(40);
+		Assert.True(cannon);
+		Assert.True(Play.Player.GetComponent<PlayerDamageReceiver>().GetHitPoints() < 1500);
 	}
 
 	[Fact]

@@ -12,7 +12,7 @@ public class LevelTests
 		GameObject flag = Play.Live("unionFlag").Single();
 		Assert.Equal(new Vector3(4, 0, -3), flag.transform.position);
 		Assert.Equal(2, flag.transform.localScale.x);
-		Assert.Equal(30, Play.Player.GetComponent<PlayerGun>().GetAmmoCount());
+		Assert.Equal(40, Play.Player.GetComponent<PlayerGun>().GetAmmoCount());
 		Assert.Equal(1500, Play.Player.GetComponent<PlayerDamageReceiver>().GetHitPoints());
 		Play.Until(() => Play.Live("unionOfficer").Count + Play.Live("unionFlagOfficer").Count == 1, 10);
 		Assert.Equal(7, Play.Live("unionSoldier").Count);
@@ -41,7 +41,7 @@ public class LevelTests
 		Engine.Sounds.Clear();
 		Play.Until(() => Play.Drawn("Wave 2 incoming!\n Defeat 1 groups"), 3.5f);
 		Assert.Contains("nextWaveTune", Engine.Sounds);
-		Assert.Equal(40, Play.Player.GetComponent<PlayerGun>().GetAmmoCount());
+		Assert.Equal(55, Play.Player.GetComponent<PlayerGun>().GetAmmoCount());
 		Assert.Single(Play.Live("plusAmmo"));
 		Play.Until(() => Play.Live("confedOfficer").Count + Play.Live("confedFlagOfficer").Count == 1, 3);
 		Play.HitAll();

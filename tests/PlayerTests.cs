@@ -39,16 +39,16 @@ public class PlayerTests
 		Assert.Single(Play.Live("cannonBall"));
 		Assert.Single(Play.Live("fireEffect"));
 		Assert.Contains("cannonFire", Engine.Sounds);
-		Assert.Equal(29, Play.Player.GetComponent<PlayerGun>().GetAmmoCount());
+		Assert.Equal(39, Play.Player.GetComponent<PlayerGun>().GetAmmoCount());
 		Game.Fire();
-		Assert.Equal(29, Play.Player.GetComponent<PlayerGun>().GetAmmoCount());
+		Assert.Equal(39, Play.Player.GetComponent<PlayerGun>().GetAmmoCount());
 		Engine.Fire1 = true;
 		Play.Wait(1);
 		Engine.Fire1 = false;
-		Assert.Equal(29, Play.Player.GetComponent<PlayerGun>().GetAmmoCount());
+		Assert.Equal(39, Play.Player.GetComponent<PlayerGun>().GetAmmoCount());
 		Engine.Step();
 		Game.Fire();
-		Assert.Equal(28, Play.Player.GetComponent<PlayerGun>().GetAmmoCount());
+		Assert.Equal(38, Play.Player.GetComponent<PlayerGun>().GetAmmoCount());
 	}
 
 	[Fact]
@@ -69,14 +69,13 @@ public class PlayerTests
 	public void BallExplodesWhereItLandsAndRecordsTheImpact()
 	{
 		Play.Start("dip");
-		Game.Mouse(0, -2.5f);
 		Play.Wait(4);
 		Game.Fire();
 		GameObject ball = Play.Live("cannonBall").Single();
-		Play.Until(() => !ball, 3);
+		Play.Until(() => !ball, 5);
 		GameObject blast = Play.Live("explosion").Single();
 		Assert.Equal(0, blast.transform.position.y, 0.5);
-		Assert.InRange(blast.transform.position.z, 30, 70);
+		Assert.InRange(blast.transform.position.z, 30, 80);
 		Assert.Contains("explosionSound", Engine.Sounds);
 		Play.Spawn.IncreaseScore(1);
 		Play.Spawn.IncreaseScore(1);
@@ -100,10 +99,11 @@ public class PlayerTests
 	public void BallIsRemovedAfterItsTimeOut()
 	{
 		Play.Start("dip");
+		Play.Player.GetComponent<PlayerGun>().projectile.GetComponent<CannonBall>().timeOut = 2;
 		Game.Mouse(0, 5);
 		Play.Wait(4);
 		Game.Fire();
-		Play.Wait(2.9f);
+		Play.Wait(1.9f);
 		Assert.True(Play.Live("cannonBall").Single().transform.position.y > 1);
 		Play.Wait(0.2f);
 		Assert.Empty(Play.Live("cannonBall"));
@@ -127,7 +127,7 @@ public class PlayerTests
 		{
 			float distance = Vector3.Distance(soldier.collider.ClosestPointOnBounds(centre), centre);
 			float expected = 100 - 100 * Mathf.Clamp01(distance / 5);
-			Assert.Equal(100 - expected, soldier.GetComponent<DamageReceiver>().hitPoints, 0.01);
+			Assert.Equal(20 - expected, soldier.GetComponent<DamageReceiver>().hitPoints, 0.01);
 		}
 		Play.Wait(0.6f);
 		Assert.False(target);

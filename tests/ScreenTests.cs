@@ -12,7 +12,7 @@ public class ScreenTests
 		spawn.JustScore(7);
 		Engine.Step();
 		foreach (string line in new[] { "label (180, 590, 460, 60) Score", "label (635, 590, 500, 60) 7", "label (180, 670, 460, 80) Health",
-			"texture (640, 680, 500, 10) Line", "texture (650, 610, 40, 40) ammoBox", "label (690, 610, 60, 80) x", "label (735, 634, 500, 60) 30",
+			"texture (640, 680, 500, 10) Line", "texture (650, 610, 40, 40) ammoBox", "label (690, 610, 60, 80) x", "label (735, 634, 500, 60) 40",
 			"texture (576, 220, 128, 128) Crest", "texture (555, 53, 60, 30) Swirl", "texture (725, 53, -60, 30) Swirl", "texture (810, 220, -64, 32) SmallSwirl" })
 			Assert.Contains(line, Engine.Drawn);
 		Play.Wait(3.1f);
