@@ -57,23 +57,23 @@ public static class Game
 
 	public static void Main(string[] args)
 	{
-		if (args.Length == 0 || Scenes.SceneOf(args[0]) < 0)
+		int mode = 0;
+		if (args.Length == 0 || Scenes.SceneOf(args[0]) < 0 || args.Length > 2 && !int.TryParse(args[2], out mode))
 		{
 			Console.WriteLine("usage: LEVEL [TEAM] [MODE]   LEVEL: dip, valley, china, harbour, shark or end");
 			return;
 		}
-		Start(args[0], args.Length > 1 ? args[1] : null, args.Length > 2 ? int.Parse(args[2]) : 0);
+		Start(args[0], args.Length > 1 ? args[1] : null, mode);
 		for (string line; !Scenes.MenuOpened && (line = Console.ReadLine()) != null;)
 		{
 			string[] words = line.Trim().Split(' ', 2);
 			string rest = words.Length > 1 ? words[1] : "";
 			switch (words[0])
 			{
-				case "wait": Wait(float.Parse(rest, CultureInfo.InvariantCulture)); break;
+				case "wait" when Number(rest, out float seconds): Wait(seconds); break;
 				case "fire": Fire(); break;
-				case "mouse":
-					float[] d = rest.Split(' ').Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
-					Mouse(d[0], d[1]);
+				case "mouse" when rest.Split(' ') is string[] d && d.Length > 1 && Number(d[0], out float dx) && Number(d[1], out float dy):
+					Mouse(dx, dy);
 					break;
 				case "key": Key(rest); break;
 				case "click": Click(rest); break;
@@ -92,5 +92,10 @@ public static class Game
 		}
 		// The engine writes the prefs when the program quits.
 		PlayerPrefs.Save();
+	}
+
+	static bool Number(string text, out float value)
+	{
+		return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
 	}
 }
