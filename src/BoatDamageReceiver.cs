@@ -73,8 +73,8 @@ public class BoatDamageReceiver : MonoBehaviour
         while (counter < ((SeekerLoopingBoat)(GetComponent(typeof(SeekerLoopingBoat)))).GetNumOfMen())
         {
             halfManClone2 = ((GameObject)(Object.Instantiate(halfMan, transform.position, transform.rotation)));
-            // A direction of 1 or more on an axis launches at full power; a smaller value is
-            // divided into the power, so 0.5 gives 100. This reuses the altered vector on each
+            // A direction of 1 or more on an axis launches at full power; a smaller value
+            // scales the power down, so 0.5 gives 25. This reuses the altered vector on each
             // pass, so later bodies get different velocities.
             if (explosionPosition.x >= 1)
             {
@@ -88,7 +88,7 @@ public class BoatDamageReceiver : MonoBehaviour
                 else
                     if (!(explosionPosition.x >= 1) && !(explosionPosition.x <= (-1)))
                     {
-                        explosionPosition.x = (explosionPower / explosionPosition.x);
+                        explosionPosition.x = (explosionPower * explosionPosition.x);
                     }
 
             // The added 0.0001 keeps the divisor above zero; at a distance of 20 the upward speed
@@ -108,7 +108,7 @@ public class BoatDamageReceiver : MonoBehaviour
                 else
                     if (!(explosionPosition.z >= 1) && !(explosionPosition.z <= (-1)))
                     {
-                        explosionPosition.z = (explosionPower / explosionPosition.z);
+                        explosionPosition.z = (explosionPower * explosionPosition.z);
                     }
 
             halfManClone2.rigidbody.velocity = explosionPosition;

@@ -80,8 +80,8 @@ public class DamageReceiver : MonoBehaviour
             mortarClone = ((Rigidbody)(Instantiate(deadReplacement, transform.position, transform.rotation)));
             musketClone = ((GameObject)(Instantiate(musketReplace, transform.position, transform.rotation)));
 
-            // A direction of 1 or more on an axis launches at full power; a smaller value is
-            // divided into the power, so 0.5 gives 100.
+            // A direction of 1 or more on an axis launches at full power; a smaller value
+            // scales the power down, so 0.5 gives 25.
             if (explosionPosition.x >= 1)
             {
                 explosionPosition.x = explosionPower;
@@ -96,7 +96,7 @@ public class DamageReceiver : MonoBehaviour
                 {
                     if (!(explosionPosition.x >= 1) && !(explosionPosition.x <= (-1)))
                     {
-                        explosionPosition.x = (explosionPower / explosionPosition.x);
+                        explosionPosition.x = (explosionPower * explosionPosition.x);
                     }
                 }
             }
@@ -120,7 +120,7 @@ public class DamageReceiver : MonoBehaviour
                 {
                     if (!(explosionPosition.z >= 1) && !(explosionPosition.z <= (-1)))
                     {
-                        explosionPosition.z = (explosionPower / explosionPosition.z);
+                        explosionPosition.z = (explosionPower * explosionPosition.z);
                     }
                 }
             }

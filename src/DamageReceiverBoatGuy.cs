@@ -73,8 +73,8 @@ public class DamageReceiverBoatGuy : MonoBehaviour
             mortarClone = ((Rigidbody)(Object.Instantiate(deadReplacement, transform.position, transform.rotation)));
             musketClone = ((GameObject)(Object.Instantiate(musketReplace, transform.position, transform.rotation)));
 
-            // A direction of 1 or more on an axis launches at full power; a smaller value is
-            // divided into the power, so 0.5 gives 100.
+            // A direction of 1 or more on an axis launches at full power; a smaller value
+            // scales the power down, so 0.5 gives 25.
             if (explosionPosition.x >= 1)
             {
                 explosionPosition.x = explosionPower;
@@ -89,7 +89,7 @@ public class DamageReceiverBoatGuy : MonoBehaviour
                 {
                     if (!(explosionPosition.x >= 1) && !(explosionPosition.x <= (-1)))
                     {
-                        explosionPosition.x = (explosionPower / explosionPosition.x);
+                        explosionPosition.x = (explosionPower * explosionPosition.x);
                     }
                 }
             }
@@ -113,7 +113,7 @@ public class DamageReceiverBoatGuy : MonoBehaviour
                 {
                     if (!(explosionPosition.z >= 1) && !(explosionPosition.z <= (-1)))
                     {
-                        explosionPosition.z = (explosionPower / explosionPosition.z);
+                        explosionPosition.z = (explosionPower * explosionPosition.z);
                     }
                 }
             }

@@ -247,16 +247,18 @@ public class DamageTests
 	}
 
 	[Theory]
-	[InlineData(false, 2, -0.5f, 50, -100)]
-	[InlineData(false, -3, 0.25f, -50, 200)]
-	[InlineData(true, 0.5f, -0.5f, 50, -50)]
-	[InlineData(true, 10, -4, 5, -12.5f)]
-	public void BodiesAreFlungByTheBlastOffset(bool officer, float x, float z, float flungX, float flungZ)
+	[InlineData(typeof(DamageReceiver), 2, -0.5f, 50, -25)]
+	[InlineData(typeof(DamageReceiver), -3, 0.25f, -50, 12.5f)]
+	[InlineData(typeof(DamageReceiverBoatGuy), 0, -3, 0, -50)]
+	[InlineData(typeof(OfficerDamageReceiver), 0.5f, -0.5f, 50, -50)]
+	[InlineData(typeof(OfficerDamageReceiver), 10, -4, 5, -12.5f)]
+	public void BodiesAreFlungByTheBlastOffset(System.Type receiver, float x, float z, float flungX, float flungZ)
 	{
 		SpawnPoint spawn = Play.Start("dip", setup: s => s.guiTimeOut = 1000);
 		spawn.SpawnSquad();
+		spawn.SpawnBoatGuy(new[] { "", "1", "2", "3", "4", "4" }.Select(k => GameObject.Find("waypoint4" + k).transform).ToArray());
 		Engine.Step();
-		GameObject unit = Engine.LiveObjects().First(o => officer ? o.GetComponent<SeekerLoopingOfficer>() != null : o.GetComponent<SeekerLoopingClone>() != null);
+		GameObject unit = Engine.LiveObjects().First(o => o.GetComponent(receiver) != null);
 		unit.SendMessage("SetExplosionPos", new Vector3(x, 0, z));
 		unit.SendMessage("ApplyDamage", 100f);
 		Play.Until(() => !unit, 1);
