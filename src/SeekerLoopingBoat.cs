@@ -166,8 +166,8 @@ public class SeekerLoopingBoat : MonoBehaviour
                 }
                 else
                 {
-                    // Within 15 units of the player the state becomes FIRING, which has no branch
-                    // here, so the boat keeps its last velocity and stops steering.
+                    // Within 15 units of the player the state becomes FIRING; a boat has no gun,
+                    // so that branch below steers on along the route.
                     if (this.distFromPlayer.magnitude < 15f)
                     {
                         this.seekState = this.FIRING;
@@ -192,6 +192,11 @@ public class SeekerLoopingBoat : MonoBehaviour
         }
         else
         {
+            if (RuntimeServices.EqualityOperator(chooser, FIRING))
+            {
+                this.velocity = this.moveDirection.normalized * this.speed;
+                this.seekState = this.NEXTWAYPOINT;
+            }
             if (RuntimeServices.EqualityOperator(chooser, ENDWAYPOINTREACHED)) 
             {
                 // elapsedTime is measured from the last unload, not from the last frame, so

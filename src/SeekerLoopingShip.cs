@@ -112,8 +112,8 @@ public class SeekerLoopingShip : MonoBehaviour
 				}
 				else
 				{
-					// Within 15 units of the player the ship goes to FIRING, which has no handler,
-					// so it stops steering there.
+					// Within 15 units of the player the ship goes to FIRING, which steers on and
+					// returns to the route.
 					if (!(distFromPlayer.magnitude >= 15))
 					{
 						seekState = FIRING;
@@ -141,6 +141,10 @@ public class SeekerLoopingShip : MonoBehaviour
 		{
 			if (RuntimeServices.EqualityOperator(obj, FIRING))
 			{
+				// The ship keeps its course near the player: back to its route, or to its leave
+				// points once its last boat is out.
+				velocity = moveDirection.normalized * speed;
+				seekState = numberOfBoats == 0 ? MOVEOFF : NEXTWAYPOINT;
 			}
 			else
 			{

@@ -68,6 +68,14 @@ static class Setup
 	{
 		spawn.confedEnemyCannon = null;
 	}
+
+	// The player's cannon stands at (x, 0, z); at 15 units or less from a vessel's route, the
+	// vessel sails that part of it in its FIRING state.
+	public static void PlayerAt(this SpawnPoint spawn, float x, float z)
+	{
+		spawn.guiTimeOut = 1000;
+		spawn.playerPos.position = new Vector3(x, 0, z);
+	}
 }
 
 public class CannonAndShipTests
@@ -114,10 +122,12 @@ public class CannonAndShipTests
 		Assert.InRange(Shot() - lowered, 1, 8);
 	}
 
-	[Fact]
-	public void ShipSailsLaunchesBoatsFiresThenLeaves()
+	[Theory]
+	[InlineData(0, 0)]
+	[InlineData(50, 40)]
+	public void ShipSailsLaunchesBoatsFiresThenLeaves(float playerX, float playerZ)
 	{
-		SpawnPoint spawn = Play.Start("harbour", setup: s => s.guiTimeOut = 1000);
+		SpawnPoint spawn = Play.Start("harbour", setup: s => s.PlayerAt(playerX, playerZ));
 		spawn.SpawnShip();
 		GameObject ship = Play.Live("ship").Single();
 		Play.Until(() => Play.Log.Count(l => l == "new Boat") == 2, 60);
@@ -128,10 +138,12 @@ public class CannonAndShipTests
 		Assert.Equal(score + 1, spawn.GetScore());
 	}
 
-	[Fact]
-	public void BoatUnloadsItsMenOneByOneThenLeavesAndTheyFire()
+	[Theory]
+	[InlineData(0, 0)]
+	[InlineData(40, 30)]
+	public void BoatUnloadsItsMenOneByOneThenLeavesAndTheyFire(float playerX, float playerZ)
 	{
-		SpawnPoint spawn = Play.Start("harbour", setup: s => s.guiTimeOut = 1000);
+		SpawnPoint spawn = Play.Start("harbour", setup: s => s.PlayerAt(playerX, playerZ));
 		spawn.SpawnBoat();
 		GameObject boat = Play.Live("confedBoat").Single();
 		Transform[] men = { boat.transform.Find("man1"), boat.transform.Find("man2"), boat.transform.Find("man3") };
@@ -146,7 +158,7 @@ public class CannonAndShipTests
 		Assert.Equal(4, Play.Live("confedBoatGuy").Count);
 		GameObject guy = Play.Live("confedBoatGuy").First();
 		Play.Until(() => guy.animation.playing == "stand-fire", 20);
-		Assert.True(guy.transform.position.magnitude < 16);
+		Assert.True(Vector3.Distance(guy.transform.position, Play.Player.transform.position) < 16);
 	}
 }
 
