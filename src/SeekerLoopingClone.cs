@@ -137,9 +137,9 @@ public class SeekerLoopingClone : MonoBehaviour
 				if (random == 0)
 				{
 					seekState = RUNAWAY;
-					// Fleeing starts one point behind the officer's last waypoint index. RUNAWAY
-					// walks down from here and destroys the clone at index 0.
-					currentOfficeWaypoint--;
+					// Fleeing starts one point behind the officer's last waypoint index, but not
+					// below 0. RUNAWAY walks down from here and destroys the clone at index 0.
+					currentOfficeWaypoint = Math.Max(currentOfficeWaypoint - 1, 0);
 					((SpawnPoint)GameObject.Find("SpawnPoint").GetComponent(typeof(SpawnPoint))).UpKillAmount();
 				}
 				else
