@@ -56,11 +56,11 @@ public class MouseOrbit : MonoBehaviour {
 			if(!isInvert){
 				//vertical mouse movement
 				y -= Input.GetAxis("Mouse Y") * ySpeed * 0.02f;
-				y -= Input.GetAxis("Vertical") * xSpeed * 0.01f;				
+				y -= Input.GetAxis("Vertical") * ySpeed * 0.01f;				
 			}else{
 				//vertical mouse movement
 				y += Input.GetAxis("Mouse Y") * ySpeed * 0.02f;
-				y += Input.GetAxis("Vertical") * xSpeed * 0.01f;					
+				y += Input.GetAxis("Vertical") * ySpeed * 0.01f;					
 			}
 			//delimite the camera rotation
 			y = ClampAngle(y, yMinLimit, yMaxLimit);

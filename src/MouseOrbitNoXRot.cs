@@ -57,10 +57,10 @@ public class MouseOrbitNoXRot : MonoBehaviour {
 			
 			if(!isInvert){
 				y -= Input.GetAxis("Mouse Y") * ySpeed * 0.02f;
-				y -= Input.GetAxis("Vertical") * xSpeed * 0.01f;	
+				y -= Input.GetAxis("Vertical") * ySpeed * 0.01f;	
 			}else{
 				y += Input.GetAxis("Mouse Y") * ySpeed * 0.02f;
-				y += Input.GetAxis("Vertical") * xSpeed * 0.01f;		
+				y += Input.GetAxis("Vertical") * ySpeed * 0.01f;		
 			}
 			
 			// Only the pitch is limited, to yMinLimit..yMaxLimit (default -20..80).
