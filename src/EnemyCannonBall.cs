@@ -31,9 +31,9 @@ public class EnemyCannonBall : MonoBehaviour
             ((EnemyCannonLauncher)(owner.GetComponent(typeof(EnemyCannonLauncher)))).SetPreviousHit(contact);
         }
 
-        // Playing on this object's AudioSource needs one present, and the sound is cut when the
-        // object is destroyed right after.
-        audio.PlayOneShot(fireSound);
+        // The sound plays at the impact point, so it is not cut when the shell is destroyed
+        // right after.
+        AudioSource.PlayClipAtPoint(fireSound, transform.position);
         Kill();
     }
 

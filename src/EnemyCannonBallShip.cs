@@ -30,7 +30,7 @@ public class EnemyCannonBallShip : MonoBehaviour {
 		if(owner)
 		((EnemyShipLauncher)owner.GetComponent( typeof(EnemyShipLauncher)) ).SetPreviousHit(contactPoint);
 		
-			audio.PlayOneShot ( fireSound );
+			AudioSource.PlayClipAtPoint ( fireSound, transform.position );
 		Kill();
 	}
 	

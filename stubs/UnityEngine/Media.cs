@@ -56,7 +56,7 @@ namespace UnityEngine
 		public float pitch = 1;
 		public void PlayOneShot(AudioClip clip) { Engine.Sounds.Add(clip ? clip.name : "none"); }
 		public void Stop() { }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { Engine.Sounds.Add(clip.name); }
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1) { Engine.Sounds.Add(clip.name); }
 	}
 
 	public class AudioListener : Behaviour
