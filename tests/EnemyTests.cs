@@ -73,7 +73,6 @@ static class Setup
 	// vessel sails that part of it in its FIRING state.
 	public static void PlayerAt(this SpawnPoint spawn, float x, float z)
 	{
-		spawn.guiTimeOut = 1000;
 		spawn.playerPos.position = new Vector3(x, 0, z);
 	}
 }
@@ -127,7 +126,7 @@ public class CannonAndShipTests
 	[InlineData(50, 40)]
 	public void ShipSailsLaunchesBoatsFiresThenLeaves(float playerX, float playerZ)
 	{
-		SpawnPoint spawn = Play.Start("harbour", setup: s => s.PlayerAt(playerX, playerZ));
+		SpawnPoint spawn = Play.Start("harbour", setup: s => { s.guiTimeOut = 1000; s.PlayerAt(playerX, playerZ); });
 		spawn.SpawnShip();
 		GameObject ship = Play.Live("ship").Single();
 		Play.Until(() => Play.Log.Count(l => l == "new Boat") == 2, 60);
@@ -143,7 +142,7 @@ public class CannonAndShipTests
 	[InlineData(40, 30)]
 	public void BoatUnloadsItsMenOneByOneThenLeavesAndTheyFire(float playerX, float playerZ)
 	{
-		SpawnPoint spawn = Play.Start("harbour", setup: s => s.PlayerAt(playerX, playerZ));
+		SpawnPoint spawn = Play.Start("harbour", setup: s => { s.guiTimeOut = 1000; s.PlayerAt(playerX, playerZ); });
 		spawn.SpawnBoat();
 		GameObject boat = Play.Live("confedBoat").Single();
 		Transform[] men = { boat.transform.Find("man1"), boat.transform.Find("man2"), boat.transform.Find("man3") };
