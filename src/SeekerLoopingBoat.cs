@@ -103,10 +103,7 @@ public class SeekerLoopingBoat : MonoBehaviour
         // Countdown that is reduced by the elapsed time each frame; a soldier unloads only once it
         // falls below zero.
         this.spawnTime = 3000f;
-        float time = Time.time;
-        float num = time;
-        this.elapsedTime = time;
-        this.startTime = num;
+        this.elapsedTime = this.startTime = Time.time;
         // Slot 0 starts as the boat itself, so Start targets the boat's own position when
         // SetWaypoint has not been called.
         this.waypoint[0] = this.transform;
@@ -140,8 +137,7 @@ public class SeekerLoopingBoat : MonoBehaviour
 
         // seekState is an object holding a boxed int, so the states are compared with the runtime
         // equality helper rather than ==.
-        var chooser = seekState;
-        if ( RuntimeServices.EqualityOperator(chooser, NEXTWAYPOINT) ) 
+        if ( RuntimeServices.EqualityOperator(seekState, NEXTWAYPOINT) ) 
         {
             if (this.currentWaypoint < this.waypoint.Length)
             {
@@ -192,12 +188,12 @@ public class SeekerLoopingBoat : MonoBehaviour
         }
         else
         {
-            if (RuntimeServices.EqualityOperator(chooser, FIRING))
+            if (RuntimeServices.EqualityOperator(seekState, FIRING))
             {
                 this.velocity = this.moveDirection.normalized * this.speed;
                 this.seekState = this.NEXTWAYPOINT;
             }
-            if (RuntimeServices.EqualityOperator(chooser, ENDWAYPOINTREACHED)) 
+            if (RuntimeServices.EqualityOperator(seekState, ENDWAYPOINTREACHED)) 
             {
                 // elapsedTime is measured from the last unload, not from the last frame, so
                 // subtracting it every frame drains spawnTime faster and faster.
@@ -248,10 +244,10 @@ public class SeekerLoopingBoat : MonoBehaviour
         }
         // Snaps the boat to the active terrain height every frame, so a physics velocity never
         // lifts it off the surface.
-        float num = Terrain.activeTerrain.SampleHeight(this.transform.position);
-        Vector3 vector = this.transform.position;
-        vector.y = num;
-        this.transform.position = vector;
+        float height = Terrain.activeTerrain.SampleHeight(this.transform.position);
+        Vector3 position = this.transform.position;
+        position.y = height;
+        this.transform.position = position;
         this.rigidbody.velocity = this.velocity;
         // Sets the look target to the body's own height so LookAt turns only around the vertical
         // axis.

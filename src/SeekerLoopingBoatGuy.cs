@@ -105,8 +105,7 @@ public class SeekerLoopingBoatGuy : MonoBehaviour
             this.animation.CrossFade("stand");
         }
 
-        var chooser = seekState;
-        if (RuntimeServices.EqualityOperator(chooser, NEXTWAYPOINT)) 
+        if (RuntimeServices.EqualityOperator(seekState, NEXTWAYPOINT)) 
         {
             if (this.currentWaypoint < this.waypoint.Length)
             {
@@ -147,7 +146,7 @@ public class SeekerLoopingBoatGuy : MonoBehaviour
         }
         else
         {
-            if (RuntimeServices.EqualityOperator(chooser, FIRING))
+            if (RuntimeServices.EqualityOperator(seekState, FIRING))
             {
                 this.velocity = Vector3.zero;
                 this.target.x = this.player.transform.position.x;
@@ -174,10 +173,10 @@ public class SeekerLoopingBoatGuy : MonoBehaviour
                 }
             }
         }
-        float num = Terrain.activeTerrain.SampleHeight(this.transform.position);
-        Vector3 vector = this.transform.position;
-        vector.y = num;
-        this.transform.position = vector;
+        float height = Terrain.activeTerrain.SampleHeight(this.transform.position);
+        Vector3 position = this.transform.position;
+        position.y = height;
+        this.transform.position = position;
         this.rigidbody.velocity = this.velocity;
         this.target.y = this.rigidbody.position.y;
         this.transform.LookAt(this.target);

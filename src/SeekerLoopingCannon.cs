@@ -105,8 +105,7 @@ public class SeekerLoopingCannon : MonoBehaviour
             this.animation.CrossFade("cannonidle");
         }
 
-        var chooser = seekState;
-        if ( RuntimeServices.EqualityOperator(chooser, NEXTWAYPOINT) ) 
+        if ( RuntimeServices.EqualityOperator(seekState, NEXTWAYPOINT) ) 
         {
             if (this.currentWaypoint < this.waypoint.Length)
             {
@@ -146,7 +145,7 @@ public class SeekerLoopingCannon : MonoBehaviour
         else
         {
             // For the cannon, reaching the end of the route is the firing state.
-            if (RuntimeServices.EqualityOperator(chooser, ENDWAYPOINTREACHED)) 
+            if (RuntimeServices.EqualityOperator(seekState, ENDWAYPOINTREACHED)) 
             {
                 this.velocity = Vector3.zero;
                 this.target.x = this.player.transform.position.x;
@@ -176,15 +175,14 @@ public class SeekerLoopingCannon : MonoBehaviour
             }
         }
 
-        object expression = null;
         // Height snapping, velocity and facing are applied only while the player exists, so after
         // the player dies the cannon keeps its last physics motion.
         if (this.player)
         {
-            expression = UnityRuntimeServices.Invoke(this.terrain, "SampleHeight", new object[]{this.transform.position}, typeof(MonoBehaviour));
-            Vector3 vector = this.transform.position;
-            vector.y = RuntimeServices.UnboxSingle(expression);
-            this.transform.position = vector;
+            object height = UnityRuntimeServices.Invoke(this.terrain, "SampleHeight", new object[]{this.transform.position}, typeof(MonoBehaviour));
+            Vector3 position = this.transform.position;
+            position.y = RuntimeServices.UnboxSingle(height);
+            this.transform.position = position;
             this.rigidbody.velocity = this.velocity;
             this.target.y = this.rigidbody.position.y;
             this.transform.LookAt(this.target);

@@ -124,8 +124,7 @@ public class SeekerLoopingClone : MonoBehaviour
 			seekState = PLAYERDIED;
 			gameObject.GetComponent<Animation>().CrossFade("stand");
 		}
-		object obj  = seekState;
-		if (RuntimeServices.EqualityOperator(obj, NEXTWAYPOINT))
+		if (RuntimeServices.EqualityOperator(seekState, NEXTWAYPOINT))
 		{
 			// Officer destroyed: roughly a one-in-four chance each to flee (random rounds to 0
 			// only below 0.5) and three-in-four to charge. Either way the clone runs faster and
@@ -206,7 +205,7 @@ public class SeekerLoopingClone : MonoBehaviour
 		}
 		else
 		{
-			if (RuntimeServices.EqualityOperator(obj, FIRING))
+			if (RuntimeServices.EqualityOperator(seekState, FIRING))
 			{
 				velocity = Vector3.zero;
 				target.x = player.transform.position.x;
@@ -252,29 +251,26 @@ public class SeekerLoopingClone : MonoBehaviour
 			}
 			else
 			{
-				if (RuntimeServices.EqualityOperator(obj, RUNNING))
+				if (RuntimeServices.EqualityOperator(seekState, RUNNING))
 				{
 				}
 				else
 				{
-					if (RuntimeServices.EqualityOperator(obj, PLAYERDIED))
+					if (RuntimeServices.EqualityOperator(seekState, PLAYERDIED))
 					{
 					}
 					else
 					{
-						if (RuntimeServices.EqualityOperator(obj, OUTOFBULLETS))
+						if (RuntimeServices.EqualityOperator(seekState, OUTOFBULLETS))
 						{
-							SeekerLoopingClone seekerLoopingClone = this;
-							int num;
-							// Post-decrement: currentWaypoint gets the old officer index and
-							// currentOfficeWaypoint is reduced by one.
-							currentOfficeWaypoint = (num = currentOfficeWaypoint) - 1;
-							seekerLoopingClone.currentWaypoint = num;
+							// currentWaypoint gets the old officer index and currentOfficeWaypoint
+							// is reduced by one.
+							currentWaypoint = currentOfficeWaypoint--;
 							seekState = RUNAWAY;
 						}
 						else
 						{
-							if (RuntimeServices.EqualityOperator(obj, RUNAWAY))
+							if (RuntimeServices.EqualityOperator(seekState, RUNAWAY))
 							{
 								target.x = runAwayPoints[currentOfficeWaypoint].position.x;
 								target.z = runAwayPoints[currentOfficeWaypoint].position.z;
@@ -298,7 +294,7 @@ public class SeekerLoopingClone : MonoBehaviour
 							}
 							else
 							{
-								if (RuntimeServices.EqualityOperator(obj, RUNATPLAYER))
+								if (RuntimeServices.EqualityOperator(seekState, RUNATPLAYER))
 								{
 									if (currentOfficeWaypoint < runAwayPoints.Length)
 									{
@@ -352,7 +348,7 @@ public class SeekerLoopingClone : MonoBehaviour
 								}
 								else
 								{
-									if (RuntimeServices.EqualityOperator(obj, ENDWAYPOINTREACHED))
+									if (RuntimeServices.EqualityOperator(seekState, ENDWAYPOINTREACHED))
 									{
 									}
 								}
@@ -393,13 +389,11 @@ public class SeekerLoopingClone : MonoBehaviour
 	public virtual void SetWaypointClone(object points)
 	{
 		waypoint[0] = gameObject.transform;
-		Transform[] transformArray = waypoint;
-		int num = 1;
 		object obj = points;
 		if (!(points is Transform))
 		{
 			obj = RuntimeServices.Coerce(obj, typeof(Transform));
 		}
-		transformArray[num] = (Transform)obj;
+		waypoint[1] = (Transform)obj;
 	}
 }

@@ -96,8 +96,7 @@ public class SeekerLoopingOfficer : MonoBehaviour
 			seekState = PLAYERDIED;
 			gameObject.GetComponent<Animation>().CrossFade("stand");
 		}
-		object obj  = seekState;
-		if (RuntimeServices.EqualityOperator(obj, NEXTWAYPOINT))
+		if (RuntimeServices.EqualityOperator(seekState, NEXTWAYPOINT))
 		{
 			if (currentWaypoint < waypoint.Length)
 			{
@@ -178,7 +177,7 @@ public class SeekerLoopingOfficer : MonoBehaviour
 		}
 		else
 		{
-			if (RuntimeServices.EqualityOperator(obj, FIRING))
+			if (RuntimeServices.EqualityOperator(seekState, FIRING))
 			{
 				velocity = Vector3.zero;
 				target.x = player.transform.position.x;
@@ -217,32 +216,32 @@ public class SeekerLoopingOfficer : MonoBehaviour
 			}
 			else
 			{
-				if (RuntimeServices.EqualityOperator(obj, RUNNING))
+				if (RuntimeServices.EqualityOperator(seekState, RUNNING))
 				{
 				}
 				else
 				{
-					if (RuntimeServices.EqualityOperator(obj, PLAYERDIED))
+					if (RuntimeServices.EqualityOperator(seekState, PLAYERDIED))
 					{
 					}
 					else
 					{
-						if (RuntimeServices.EqualityOperator(obj, OUTOFBULLETS))
+						if (RuntimeServices.EqualityOperator(seekState, OUTOFBULLETS))
 						{
 						}
 						else
 						{
-							if (RuntimeServices.EqualityOperator(obj, RUNAWAY))
+							if (RuntimeServices.EqualityOperator(seekState, RUNAWAY))
 							{
 							}
 							else
 							{
-								if (RuntimeServices.EqualityOperator(obj, RUNATPLAYER))
+								if (RuntimeServices.EqualityOperator(seekState, RUNATPLAYER))
 								{
 								}
 								else
 								{
-									if (RuntimeServices.EqualityOperator(obj, ENDWAYPOINTREACHED))
+									if (RuntimeServices.EqualityOperator(seekState, ENDWAYPOINTREACHED))
 									{
 										if (isFlagMan)
 										{

@@ -96,8 +96,7 @@ public class SeekerLoopingShip : MonoBehaviour
 			distFromPlayer.x = 50;
 			distFromPlayer.z = 50;
 		}
-		object obj  = seekState;
-		if (RuntimeServices.EqualityOperator(obj, NEXTWAYPOINT))
+		if (RuntimeServices.EqualityOperator(seekState, NEXTWAYPOINT))
 		{
 			if (currentWaypoint < waypoint.Length)
 			{
@@ -139,7 +138,7 @@ public class SeekerLoopingShip : MonoBehaviour
 		}
 		else
 		{
-			if (RuntimeServices.EqualityOperator(obj, FIRING))
+			if (RuntimeServices.EqualityOperator(seekState, FIRING))
 			{
 				// The ship keeps its course near the player: back to its route, or to its leave
 				// points once its last boat is out.
@@ -148,32 +147,32 @@ public class SeekerLoopingShip : MonoBehaviour
 			}
 			else
 			{
-				if (RuntimeServices.EqualityOperator(obj, RUNNING))
+				if (RuntimeServices.EqualityOperator(seekState, RUNNING))
 				{
 				}
 				else
 				{
-					if (RuntimeServices.EqualityOperator(obj, PLAYERDIED))
+					if (RuntimeServices.EqualityOperator(seekState, PLAYERDIED))
 					{
 					}
 					else
 					{
-						if (RuntimeServices.EqualityOperator(obj, OUTOFBULLETS))
+						if (RuntimeServices.EqualityOperator(seekState, OUTOFBULLETS))
 						{
 						}
 						else
 						{
-							if (RuntimeServices.EqualityOperator(obj, RUNAWAY))
+							if (RuntimeServices.EqualityOperator(seekState, RUNAWAY))
 							{
 							}
 							else
 							{
-								if (RuntimeServices.EqualityOperator(obj, RUNATPLAYER))
+								if (RuntimeServices.EqualityOperator(seekState, RUNATPLAYER))
 								{
 								}
 								else
 								{
-									if (RuntimeServices.EqualityOperator(obj, ENDWAYPOINTREACHED))
+									if (RuntimeServices.EqualityOperator(seekState, ENDWAYPOINTREACHED))
 									{
 										elapsedTime = Time.time - startTime;
 										spawnTime -= elapsedTime;
@@ -219,7 +218,7 @@ public class SeekerLoopingShip : MonoBehaviour
 									}
 									else
 									{
-										if (RuntimeServices.EqualityOperator(obj, MOVEOFF))
+										if (RuntimeServices.EqualityOperator(seekState, MOVEOFF))
 										{
 											if (currentWaypoint < waypoint.Length)
 											{
