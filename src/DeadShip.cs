@@ -8,7 +8,7 @@ public class DeadShip : MonoBehaviour
     public virtual void Awake()
     {
         // A destroyTime of 0, the default, destroys the ship at the end of its first frame.
-        Object.Destroy(gameObject, ((float)(destroyTime)));
+        Object.Destroy(gameObject, destroyTime);
     }
 
     public virtual void Main()

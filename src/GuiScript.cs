@@ -78,7 +78,7 @@ public virtual void Start(){
 	
 	spawnPoint = GameObject.Find("SpawnPoint").GetComponent(typeof(SpawnPoint)) as SpawnPoint;
 	
-	gameMode = (int) spawnPoint.GetMode ();
+	gameMode = spawnPoint.GetMode ();
 	
 	GameObject player = spawnPoint.GetPlayerObject();
 	
@@ -384,7 +384,7 @@ float curHealth = playerDmgRec.GetHitPoints ();
 		
 		// The bar scales with health: with a total of 100 and 50 left, a 500 wide bar is drawn 250
 		// wide.
-		float width = (healthBarWidth/100) * 100 / ((float)hitPointTotal) * ((float)curHealth);
+		float width = (healthBarWidth/100) * 100 / hitPointTotal * curHealth;
 		
 		if(hit){
 			

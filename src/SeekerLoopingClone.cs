@@ -58,17 +58,17 @@ public class SeekerLoopingClone : MonoBehaviour
 		distFromPlayer = Vector3.zero;
 		// A lastShot of 3 means no shot goes off before Time.time passes 3.5 with the default
 		// reloadTime.
-		lastShot = (float)3;
+		lastShot = 3f;
 		// Slot 0 holds this clone's own transform and slot 1 the point given to SetWaypointClone,
 		// so the route runs from the spawn spot to that point.
 		waypoint = new Transform[2];
-		reloadTime = (float)0.5;
+		reloadTime = 0.5f;
 		ammoCount = 20;
-		speed = (float)1.9;
+		speed = 1.9f;
 		loop = true;
-		range = (float)25;
+		range = 25f;
 		doOnce = true;
-		waitTime = (float)1;
+		waitTime = 1f;
 		FIRING = 1;
 		RUNNING = 2;
 		PLAYERDIED = 3;
@@ -81,7 +81,7 @@ public class SeekerLoopingClone : MonoBehaviour
 	public virtual void Awake()
 	{
 		waypoint[0] = gameObject.transform;
-		gameObject.GetComponent<Animation>()["walk-armed"].speed = (float)4;
+		gameObject.GetComponent<Animation>()["walk-armed"].speed = 4f;
 		gameObject.GetComponent<Animation>().CrossFade("walk-armed");
 		seekState = NEXTWAYPOINT;
 	}
@@ -131,7 +131,7 @@ public class SeekerLoopingClone : MonoBehaviour
 			// leaves NEXTWAYPOINT before the route code below runs.
 			if (officer == null)
 			{
-				float random = UnityEngine.Random.Range(0, (float)2);
+				float random = UnityEngine.Random.Range(0, 2f);
 				random = Mathf.Round(random);
 				if (random == 0)
 				{
@@ -148,8 +148,8 @@ public class SeekerLoopingClone : MonoBehaviour
 					{
 						// A charge aims at a spot scattered up to 10 units around the officer's
 						// next waypoint, so followers do not stack on one point.
-						nextTarget.x = runAwayPoints[currentOfficeWaypoint].position.x + UnityEngine.Random.Range((float)-10, (float)10);
-						nextTarget.z = runAwayPoints[currentOfficeWaypoint].position.z + UnityEngine.Random.Range((float)-10, (float)10);
+						nextTarget.x = runAwayPoints[currentOfficeWaypoint].position.x + UnityEngine.Random.Range(-10f, 10f);
+						nextTarget.z = runAwayPoints[currentOfficeWaypoint].position.z + UnityEngine.Random.Range(-10f, 10f);
 						UnityEngine.Random.seed = (int)Time.time;
 					}
 					else
@@ -157,13 +157,13 @@ public class SeekerLoopingClone : MonoBehaviour
 						seekState = FIRING;
 					}
 				}
-				speed = (float)3.5;
+				speed = 3.5f;
 				gameObject.GetComponent<Animation>().CrossFade("run");
-				gameObject.GetComponent<Animation>()["run"].speed = (float)4;
+				gameObject.GetComponent<Animation>()["run"].speed = 4f;
 			}
 			// The officer's current index is copied every frame, so the flee or charge path starts
 			// from where the officer had got to when it fell.
-			if (currentWaypoint < waypoint.Length && (bool)officer)
+			if (currentWaypoint < waypoint.Length && officer)
 			{
 				currentOfficeWaypoint = ((SeekerLoopingOfficer)officer.GetComponent(typeof(SeekerLoopingOfficer))).GetCurrentWayPoint();
 				target.x = waypoint[currentWaypoint].position.x;
@@ -221,17 +221,17 @@ public class SeekerLoopingClone : MonoBehaviour
 						// spent with doOnce cleared, and waitTime (counted down below) to have
 						// dropped under zero. Together these keep the first volley back for about
 						// a second after firing starts.
-						if (!(Time.time <= reloadTime + lastShot) && ammoCount > 0 && !doOnce && !(waitTime >= (float)0))
+						if (!(Time.time <= reloadTime + lastShot) && ammoCount > 0 && !doOnce && !(waitTime >= 0))
 						{
 							gameObject.SendMessage("Fire");
 							gameObject.GetComponent<AudioSource>().PlayOneShot(musketFireSnd);
 							UnityEngine.Random.seed = (int)Time.time;
-							gameObject.GetComponent<AudioSource>().pitch = UnityEngine.Random.Range((float)0.9, (float)1.1);
+							gameObject.GetComponent<AudioSource>().pitch = UnityEngine.Random.Range(0.9f, 1.1f);
 							gameObject.GetComponent<Animation>().CrossFade("stand-fire");
-							if ((bool)musketFire)
+							if (musketFire)
 							{
 								GameObject musketFireClone = (GameObject)UnityEngine.Object.Instantiate(musketFire, musketPos.position, gameObject.transform.rotation);
-								UnityEngine.Object.Destroy(musketFireClone, (float)5);
+								UnityEngine.Object.Destroy(musketFireClone, 5);
 							}
 							lastShot = Time.time;
 							ammoCount--;
@@ -308,8 +308,8 @@ public class SeekerLoopingClone : MonoBehaviour
 											currentOfficeWaypoint++;
 											if (currentOfficeWaypoint < runAwayPoints.Length)
 											{
-												nextTarget.x = runAwayPoints[currentOfficeWaypoint].position.x + UnityEngine.Random.Range((float)-10, (float)10);
-												nextTarget.z = runAwayPoints[currentOfficeWaypoint].position.z + UnityEngine.Random.Range((float)-10, (float)10);
+												nextTarget.x = runAwayPoints[currentOfficeWaypoint].position.x + UnityEngine.Random.Range(-10f, 10f);
+												nextTarget.z = runAwayPoints[currentOfficeWaypoint].position.z + UnityEngine.Random.Range(-10f, 10f);
 												UnityEngine.Random.seed = (int)Time.time;
 											}
 											else

@@ -49,12 +49,12 @@ public class SeekerLoopingOfficer : MonoBehaviour
 		target = Vector3.zero;
 		moveDirection = Vector3.zero;
 		distFromPlayer = Vector3.zero;
-		reloadTime = (float)0.5;
+		reloadTime = 0.5f;
 		ammoCount = 20;
 		// A lastShot of -10 leaves no initial reload delay. The first shot is still held back by
 		// doOnce and waitTime.
-		lastShot = (float)-10;
-		waitTime = (float)1;
+		lastShot = -10f;
+		waitTime = 1f;
 		FIRING = 1;
 		RUNNING = 2;
 		PLAYERDIED = 3;
@@ -69,7 +69,7 @@ public class SeekerLoopingOfficer : MonoBehaviour
 	{
 		waypoint[0] = gameObject.transform;
 		seekState = NEXTWAYPOINT;
-		gameObject.GetComponent<Animation>()["walk-armed"].speed = (float)4;
+		gameObject.GetComponent<Animation>()["walk-armed"].speed = 4f;
 	}
 
 	public virtual void Start()
@@ -110,8 +110,8 @@ public class SeekerLoopingOfficer : MonoBehaviour
 					currentWaypoint++;
 					if (currentWaypoint < waypoint.Length)
 					{
-						target.x = waypoint[currentWaypoint].position.x + UnityEngine.Random.Range((float)-5, (float)5);
-						target.z = waypoint[currentWaypoint].position.z + UnityEngine.Random.Range((float)-5, (float)5);
+						target.x = waypoint[currentWaypoint].position.x + UnityEngine.Random.Range(-5f, 5f);
+						target.z = waypoint[currentWaypoint].position.z + UnityEngine.Random.Range(-5f, 5f);
 						UnityEngine.Random.seed = (int)Time.time;
 					}
 					else
@@ -185,19 +185,19 @@ public class SeekerLoopingOfficer : MonoBehaviour
 				velocity = (player.transform.position - gameObject.transform.position).normalized * speed;
 				if (((SpawnPoint)GameObject.Find("SpawnPoint").GetComponent(typeof(SpawnPoint))).CheckPlayer())
 				{
-					if (!(Time.time <= reloadTime + lastShot) && ammoCount > 0 && !doOnce && !(waitTime >= (float)0))
+					if (!(Time.time <= reloadTime + lastShot) && ammoCount > 0 && !doOnce && !(waitTime >= 0))
 					{
 						gameObject.SendMessage("Fire");
 						gameObject.GetComponent<Animation>().CrossFade("stand-fire");
 						// Sound and muzzle effect both depend on musketFire being set, so an
 						// officer without it fires silently.
-						if ((bool)musketFire)
+						if (musketFire)
 						{
 							gameObject.GetComponent<AudioSource>().PlayOneShot(gunFire);
 							UnityEngine.Random.seed = (int)Time.time;
-							gameObject.GetComponent<AudioSource>().pitch = UnityEngine.Random.Range((float)0.9, (float)1.1);
+							gameObject.GetComponent<AudioSource>().pitch = UnityEngine.Random.Range(0.9f, 1.1f);
 							GameObject musketFireClone = (GameObject)UnityEngine.Object.Instantiate(musketFire, musketPos.position, gameObject.transform.rotation);
-							UnityEngine.Object.Destroy(musketFireClone, (float)5);
+							UnityEngine.Object.Destroy(musketFireClone, 5);
 						}
 						lastShot = Time.time;
 						ammoCount--;
@@ -257,7 +257,7 @@ public class SeekerLoopingOfficer : MonoBehaviour
 			}
 		}
 		// Once a flag man has stopped, nothing sets its velocity, height or facing again.
-		if ((bool)player && !RuntimeServices.EqualityOperator(seekState, ENDWAYPOINTREACHED))
+		if (player && !RuntimeServices.EqualityOperator(seekState, ENDWAYPOINTREACHED))
 		{
 			object height = UnityRuntimeServices.Invoke(terrain, "SampleHeight", new object[]{gameObject.transform.position}, typeof(MonoBehaviour));
 			Vector3 position = gameObject.transform.position;

@@ -50,8 +50,8 @@ public class SeekerLoopingShip : MonoBehaviour
 		moveDirection = Vector3.zero;
 		distFromPlayer = Vector3.zero;
 		numberOfBoats = 3;
-		lastShot = (float)-10;
-		reloadTime = (float)0.5;
+		lastShot = -10f;
+		reloadTime = 0.5f;
 		ammoCount = 20;
 		doOnce = true;
 		FIRING = 1;
@@ -176,7 +176,7 @@ public class SeekerLoopingShip : MonoBehaviour
 									{
 										elapsedTime = Time.time - startTime;
 										spawnTime -= elapsedTime;
-										if (!(spawnTime >= (float)0) && numberOfBoats > 0)
+										if (!(spawnTime >= 0) && numberOfBoats > 0)
 										{
 											spawnTime = 8000f;
 											startTime = Time.time;
