@@ -61,10 +61,9 @@ public class BoatDamageReceiver : MonoBehaviour
         ((SpawnPoint)(GameObject.Find("SpawnPoint").GetComponent(typeof(SpawnPoint)))).IncreaseScore(killScore);
         GameObject HUDTextCombo = ((GameObject)(Object.Instantiate(pointsCombo, transform.position, Quaternion.identity)));
         Object.Destroy(HUDTextCombo, 5);
-        Rigidbody mortarClone = null;
         if (deadReplacement)
         {
-            mortarClone = ((Rigidbody)(Object.Instantiate(deadReplacement, transform.position, transform.rotation)));
+            Object.Instantiate(deadReplacement, transform.position, transform.rotation);
         }
 
         GameObject halfManClone2 = null;

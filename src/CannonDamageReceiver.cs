@@ -51,7 +51,6 @@ public class CannonDamageReceiver : MonoBehaviour
         GameObject HUDTextCombo = ((GameObject)(Object.Instantiate(pointsCombo, transform.position, Quaternion.identity)));
         Object.Destroy(HUDTextCombo, 5);
         Rigidbody mortarClone = null, mortarClone2 = null;
-        GameObject mortarClone3;
         Transform cannonTrans;
         if (deadReplacement)
         {
@@ -74,7 +73,7 @@ public class CannonDamageReceiver : MonoBehaviour
             nextPos = cannonTrans.position;
             nextPos.x = pos;
             cannonTrans.position = nextPos;
-            mortarClone3 = ((GameObject)(Object.Instantiate(deadCannon, transform.position, transform.rotation)));
+            Object.Instantiate(deadCannon, transform.position, transform.rotation);
 
             Vector3 temp = new Vector3();
             // Random offsets between 0 and 20.5 per axis are added to both velocity and spin.

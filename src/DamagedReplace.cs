@@ -20,7 +20,7 @@ public class DamagedReplace : MonoBehaviour
     public virtual void KillObject()
     {
         Destroy(gameObject);
-        var mortarClone = ((GameObject)(Instantiate(deadReplacement, transform.position, transform.rotation)));
+        Instantiate(deadReplacement, transform.position, transform.rotation);
     }
 
     public virtual void Update()

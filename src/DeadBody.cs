@@ -16,7 +16,7 @@ public class DeadBody : MonoBehaviour
             if(thescream < 2)
             {
 
-                GameObject screaming = ((GameObject)(Object.Instantiate(scream, transform.position, transform.rotation)));
+                Object.Instantiate(scream, transform.position, transform.rotation);
             }
         }
     }

@@ -95,7 +95,7 @@ public class PlayerDamageReceiver : MonoBehaviour {
 			usV.x=xVal;
 			sT.position=usV;
 
-			GameObject shadowCanon = Instantiate(cannonReplacement,transform.position, transform.rotation) as GameObject;	
+			Instantiate(cannonReplacement,transform.position, transform.rotation);	
 			
 
 			Vector3 explosionPosition=new Vector3(0,0,0);

@@ -65,7 +65,7 @@ public class SharkBoatDamageReceiver : MonoBehaviour
 		{
 			if (deadReplacement)
 			{
-				Rigidbody dead = (Rigidbody)Instantiate(deadReplacement, transform.position, transform.rotation);
+				Instantiate(deadReplacement, transform.position, transform.rotation);
 			}
 			
 			GameObject replacement = null;

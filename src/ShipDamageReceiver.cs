@@ -55,7 +55,7 @@ public class ShipDamageReceiver : MonoBehaviour
 		
 		if (deadReplacement)
 		{
-			Rigidbody dead = (Rigidbody)Instantiate(deadReplacement, transform.position, transform.rotation);
+			Instantiate(deadReplacement, transform.position, transform.rotation);
 		}
 		
 		ParticleEmitter emitter = (ParticleEmitter)GetComponentInChildren(typeof(ParticleEmitter));

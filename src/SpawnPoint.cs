@@ -357,10 +357,10 @@ public class SpawnPoint : MonoBehaviour {
 		if (level == "shark")
 		{
 			//instantiate a shark boat at each initial spawn point
-			GameObject boat1 = (GameObject)Instantiate(sharkBoat, initBoat1.position, Quaternion.identity);
-			GameObject boat2 = (GameObject)Instantiate(sharkBoat, initBoat2.position, Quaternion.identity);
-			GameObject boat3 = (GameObject)Instantiate(sharkBoat, initBoat3.position, Quaternion.identity);
-			GameObject boat4 = (GameObject)Instantiate(sharkBoat, initBoat4.position, Quaternion.identity);
+			Instantiate(sharkBoat, initBoat1.position, Quaternion.identity);
+			Instantiate(sharkBoat, initBoat2.position, Quaternion.identity);
+			Instantiate(sharkBoat, initBoat3.position, Quaternion.identity);
+			Instantiate(sharkBoat, initBoat4.position, Quaternion.identity);
 			killTarget+=4;
 		}
 	}
@@ -1022,10 +1022,10 @@ public class SpawnPoint : MonoBehaviour {
 		switch ((int)Mathf.Round(Random.Range(0, 1f)))
 		{
 			case 0:
-				GameObject SharkShip = (GameObject)Instantiate(sharkShip, sharkShipSpawnPos.position, Quaternion.identity);
+				Instantiate(sharkShip, sharkShipSpawnPos.position, Quaternion.identity);
 				break;
 			case 1:
-				GameObject ss2 = (GameObject)Instantiate(sharkShip2, sharkShipSpawnPos2.position, Quaternion.identity);
+				Instantiate(sharkShip2, sharkShipSpawnPos2.position, Quaternion.identity);
 				break;
 		}
 		
@@ -1046,7 +1046,7 @@ public class SpawnPoint : MonoBehaviour {
 	}
 	
 	public void  SpawnSharkBoat(Transform sharkPoint) {
-		GameObject Boat = (GameObject)Instantiate(sharkBoat, sharkPoint.position, Quaternion.identity);
+		Instantiate(sharkBoat, sharkPoint.position, Quaternion.identity);
 		killTarget+=1;
 	}
 
@@ -1061,7 +1061,7 @@ public class SpawnPoint : MonoBehaviour {
 	public void  SpawnSharkBoatGuy(Vector3 pos) {
 		
 		//spawn boat guy
-		GameObject SharkBoatGuy = (GameObject)Instantiate(sharkBoatGuy, pos, Quaternion.identity);
+		Instantiate(sharkBoatGuy, pos, Quaternion.identity);
 		
 		killTarget+=1;
 	}
