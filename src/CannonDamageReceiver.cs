@@ -51,28 +51,26 @@ public class CannonDamageReceiver : MonoBehaviour
         GameObject HUDTextCombo = ((GameObject)(Object.Instantiate(pointsCombo, transform.position, Quaternion.identity)));
         Object.Destroy(HUDTextCombo, 5);
         Rigidbody mortarClone = null, mortarClone2 = null;
-        Transform cannonTrans;
         if (deadReplacement)
         {
             // The cannon is moved 1 unit left for the first wreck, 1 unit right of its start for
-            // the second, then back; cannonTrans is the same transform.
-            cannonTrans = transform;
-            float pos = cannonTrans.position.x - 1;
-            Vector3 nextPos = cannonTrans.position;
+            // the second, then back.
+            float pos = transform.position.x - 1;
+            Vector3 nextPos = transform.position;
             nextPos.x = pos;
-            cannonTrans.position = nextPos;
+            transform.position = nextPos;
             
-            mortarClone = ((Rigidbody)(Object.Instantiate(deadReplacement, cannonTrans.position, transform.rotation)));
-            pos = cannonTrans.position.x + 2;
-            nextPos = cannonTrans.position;
+            mortarClone = ((Rigidbody)(Object.Instantiate(deadReplacement, transform.position, transform.rotation)));
+            pos = transform.position.x + 2;
+            nextPos = transform.position;
             nextPos.x = pos;
-            cannonTrans.position = nextPos;
-            mortarClone2 = ((Rigidbody)(Object.Instantiate(deadReplacement2, cannonTrans.position, transform.rotation)));
+            transform.position = nextPos;
+            mortarClone2 = ((Rigidbody)(Object.Instantiate(deadReplacement2, transform.position, transform.rotation)));
 
-            pos = cannonTrans.position.x - 1;
-            nextPos = cannonTrans.position;
+            pos = transform.position.x - 1;
+            nextPos = transform.position;
             nextPos.x = pos;
-            cannonTrans.position = nextPos;
+            transform.position = nextPos;
             Object.Instantiate(deadCannon, transform.position, transform.rotation);
 
             Vector3 temp = new Vector3();

@@ -73,27 +73,26 @@ public class PlayerDamageReceiver : MonoBehaviour {
 						
 			// The object is shifted -1 in x, then +2, then -1 back. For example, with x=5 the two
 			// pieces spawn at 4 and 6, and the cannon spawns at 5.
-			Transform sT=gameObject.transform;
 			
-			float xVal = sT.position.x-1;
-			Vector3 usV=sT.position;	
-			usV.x=xVal;
-			sT.position=usV;
+			float xVal = transform.position.x-1;
+			Vector3 nextPos=transform.position;	
+			nextPos.x=xVal;
+			transform.position=nextPos;
 			
-			Rigidbody rigP = Instantiate(deadReplacement,sT.position, transform.rotation) as Rigidbody;
+			Rigidbody firstPiece = Instantiate(deadReplacement,transform.position, transform.rotation) as Rigidbody;
 			
-			xVal = sT.position.x+2;
-			usV=sT.position;
-			usV.x=xVal;
-			sT.position=usV;
+			xVal = transform.position.x+2;
+			nextPos=transform.position;
+			nextPos.x=xVal;
+			transform.position=nextPos;
 
-			Rigidbody rigL = Instantiate(deadReplacementTwo,sT.position, transform.rotation) as Rigidbody;
+			Rigidbody secondPiece = Instantiate(deadReplacementTwo,transform.position, transform.rotation) as Rigidbody;
 
 
-			xVal = sT.position.x-1;
-			usV=sT.position;
-			usV.x=xVal;
-			sT.position=usV;
+			xVal = transform.position.x-1;
+			nextPos=transform.position;
+			nextPos.x=xVal;
+			transform.position=nextPos;
 
 			Instantiate(cannonReplacement,transform.position, transform.rotation);	
 			
@@ -111,15 +110,15 @@ public class PlayerDamageReceiver : MonoBehaviour {
 			Random.seed = 34224552;
 			
 			// The same vector is added to both the linear and the angular velocity.
-			rigP.rigidbody.velocity=rigidbody.velocity+explosionPosition;
-			rigP.angularVelocity=rigidbody.angularVelocity+explosionPosition;
+			firstPiece.rigidbody.velocity=rigidbody.velocity+explosionPosition;
+			firstPiece.angularVelocity=rigidbody.angularVelocity+explosionPosition;
 			
 			explosionPosition.x= Random.Range(0, 20.5f); 
 			explosionPosition.y= Random.Range(0, 20.5f);
 			explosionPosition.z=-Random.Range(0, 20.5f);	
 			
-			rigL.rigidbody.velocity=rigidbody.velocity+explosionPosition;
-			rigL.angularVelocity=rigidbody.angularVelocity+explosionPosition;
+			secondPiece.rigidbody.velocity=rigidbody.velocity+explosionPosition;
+			secondPiece.angularVelocity=rigidbody.angularVelocity+explosionPosition;
 			
 		}
 			
