@@ -66,12 +66,12 @@ public class BoatDamageReceiver : MonoBehaviour
             Object.Instantiate(deadReplacement, transform.position, transform.rotation);
         }
 
-        GameObject halfManClone2 = null;
+        GameObject halfManClone = null;
         var counter = 0;
         // One body is thrown per man reported by the boat's SeekerLoopingBoat component.
         while (counter < ((SeekerLoopingBoat)(GetComponent(typeof(SeekerLoopingBoat)))).GetNumOfMen())
         {
-            halfManClone2 = ((GameObject)(Object.Instantiate(halfMan, transform.position, transform.rotation)));
+            halfManClone = ((GameObject)(Object.Instantiate(halfMan, transform.position, transform.rotation)));
             // A direction of 1 or more on an axis launches at full power; a smaller value
             // scales the power down, so 0.5 gives 25. This reuses the altered vector on each
             // pass, so later bodies get different velocities.
@@ -110,7 +110,7 @@ public class BoatDamageReceiver : MonoBehaviour
                         explosionPosition.z = (explosionPower * explosionPosition.z);
                     }
 
-            halfManClone2.rigidbody.velocity = explosionPosition;
+            halfManClone.rigidbody.velocity = explosionPosition;
 
             counter++;
         }

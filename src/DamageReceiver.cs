@@ -73,11 +73,11 @@ public class DamageReceiver : MonoBehaviour
 
         var HUDTextCombo = ((GameObject)(Instantiate(pointsCombo, transform.position, Quaternion.identity)));
         Destroy(HUDTextCombo, 5);
-        Rigidbody mortarClone = null;
+        Rigidbody bodyClone = null;
         GameObject musketClone;
         if (deadReplacement)
         {
-            mortarClone = ((Rigidbody)(Instantiate(deadReplacement, transform.position, transform.rotation)));
+            bodyClone = ((Rigidbody)(Instantiate(deadReplacement, transform.position, transform.rotation)));
             musketClone = ((GameObject)(Instantiate(musketReplace, transform.position, transform.rotation)));
 
             // A direction of 1 or more on an axis launches at full power; a smaller value
@@ -127,7 +127,7 @@ public class DamageReceiver : MonoBehaviour
 
             // The musket flies at a fifth of the body's velocity.
             musketClone.rigidbody.velocity = (explosionPosition * 0.2f);
-            mortarClone.rigidbody.velocity = explosionPosition;
+            bodyClone.rigidbody.velocity = explosionPosition;
 
         }
 

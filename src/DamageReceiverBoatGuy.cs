@@ -66,11 +66,11 @@ public class DamageReceiverBoatGuy : MonoBehaviour
 
         var HUDTextCombo = ((GameObject)(Object.Instantiate(pointsCombo, transform.position, Quaternion.identity)));
         Object.Destroy(HUDTextCombo, 5);
-        Rigidbody mortarClone = null;
+        Rigidbody bodyClone = null;
         GameObject musketClone;
         if (deadReplacement)
         {
-            mortarClone = ((Rigidbody)(Object.Instantiate(deadReplacement, transform.position, transform.rotation)));
+            bodyClone = ((Rigidbody)(Object.Instantiate(deadReplacement, transform.position, transform.rotation)));
             musketClone = ((GameObject)(Object.Instantiate(musketReplace, transform.position, transform.rotation)));
 
             // A direction of 1 or more on an axis launches at full power; a smaller value
@@ -120,7 +120,7 @@ public class DamageReceiverBoatGuy : MonoBehaviour
 
             // The musket flies at a fifth of the body's velocity.
             musketClone.rigidbody.velocity = (explosionPosition * 0.2f);
-            mortarClone.rigidbody.velocity = explosionPosition;
+            bodyClone.rigidbody.velocity = explosionPosition;
 
         }
 

@@ -98,7 +98,6 @@ public virtual void Start(){
 
 public virtual void OnGUI(){
 	
-	bool b = true;
 	
 	
 	
@@ -176,7 +175,7 @@ public virtual void OnGUI(){
 			muted = true;
 	}
 	}
-	else if(muted == b)
+	else if(muted)
 	{
 		if( GUI.Button(new Rect(Screen.width/2-225 , Screen.height/2-140, 450, 50), "Unmute Sound"))
 		{
@@ -199,8 +198,8 @@ public virtual void OnGUI(){
 			// carry a MouseOrbit.
 			GameObject cam = GameObject.Find("Camera");
 			
-			MouseOrbit tmp = (MouseOrbit)cam.GetComponent(typeof(MouseOrbit));
-			tmp.SetInverse(false);
+			MouseOrbit mouseOrbit = (MouseOrbit)cam.GetComponent(typeof(MouseOrbit));
+			mouseOrbit.SetInverse(false);
 		}
 	}
 	else
@@ -210,8 +209,8 @@ public virtual void OnGUI(){
 		{
 			GameObject cam = GameObject.Find("Camera");
 			
-			MouseOrbit tmp = (MouseOrbit)cam.GetComponent(typeof(MouseOrbit));
-			tmp.SetInverse(true);
+			MouseOrbit mouseOrbit = (MouseOrbit)cam.GetComponent(typeof(MouseOrbit));
+			mouseOrbit.SetInverse(true);
 			
 			invToggle = true;
 		}

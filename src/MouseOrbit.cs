@@ -41,8 +41,8 @@ public class MouseOrbit : MonoBehaviour {
 	}
 	
 	
-	public void SetInverse(bool @bool){
-		isInvert=@bool;
+	public void SetInverse(bool invert){
+		isInvert=invert;
 	}
 	
 	// during update , the camera moves around the player	

@@ -43,9 +43,9 @@ public class MouseOrbitNoXRot : MonoBehaviour {
 	}
 	
 	
-	public void SetInverse(bool @bool){
+	public void SetInverse(bool invert){
 		
-		isInvert=@bool;
+		isInvert=invert;
 	}
 		
 	public void LateUpdate () {

@@ -14,8 +14,8 @@ public class findcollideparticles : MonoBehaviour
     {
         var particles = particleEmitter.particles;
         // Sized to the full particle array so every index fits, even if all particles are kept.
-        var burstIndices = new int[particles.Length];
-        var nrBurstingParticles = 0;
+        var keptIndices = new int[particles.Length];
+        var nrKeptParticles = 0;
         var i = 0;
         while (i < particleEmitter.particleCount)
         {
@@ -23,7 +23,7 @@ public class findcollideparticles : MonoBehaviour
             // an explosion at their position.
             if (particles[i].energy <= burstEnergy)
             {
-                burstIndices[nrBurstingParticles++] = i;
+                keptIndices[nrKeptParticles++] = i;
             }
             else
             {
@@ -36,10 +36,10 @@ public class findcollideparticles : MonoBehaviour
 
             i++;
         }
-        var newParticles = new Particle[nrBurstingParticles];
-        for (var j = 0; j < nrBurstingParticles; j++)
+        var newParticles = new Particle[nrKeptParticles];
+        for (var j = 0; j < nrKeptParticles; j++)
         {
-            newParticles[j] = particles[burstIndices[j]];
+            newParticles[j] = particles[keptIndices[j]];
         }
 
         // Assigning the shorter array removes the dropped particles from the emitter.
