@@ -21,25 +21,21 @@ public class explosion : MonoBehaviour
     {
         var explosionPosition = transform.position;
         var colliders = Physics.OverlapSphere(explosionPosition, explosionRadius);
+        foreach (var hit in colliders)
         {
-            var ObjectEnumerator = colliders.GetEnumerator();
-            while (ObjectEnumerator.MoveNext())
-            {
-                var hit = (Collider)(ObjectEnumerator.Current);
-                var closestPoint = hit.ClosestPointOnBounds(explosionPosition);
-                var distance = Vector3.Distance(closestPoint, explosionPosition);
-                var direction = (closestPoint - explosionPosition);
-                // Damage falls off linearly from full at the centre to zero at the radius; with
-                // radius 5 and damage 100, a hit 2 units away takes 60.
-                var hitPoints = 1F - Mathf.Clamp01((distance / this.explosionRadius));
-                hitPoints *= this.explosionDamage;
-                // SendMessageUpwards lets a receiver on any parent of the hit collider take the
-                // damage, and objects without a receiver are ignored.
-                hit.SendMessageUpwards("ApplyDamage", hitPoints, SendMessageOptions.DontRequireReceiver);
-                // The offset from the blast to the hit is sent after the damage, so a receiver
-                // that dies this frame still gets it before its delayed detonation.
-                hit.SendMessageUpwards("SetExplosionPos", direction, SendMessageOptions.DontRequireReceiver);
-            }
+            var closestPoint = hit.ClosestPointOnBounds(explosionPosition);
+            var distance = Vector3.Distance(closestPoint, explosionPosition);
+            var direction = (closestPoint - explosionPosition);
+            // Damage falls off linearly from full at the centre to zero at the radius; with
+            // radius 5 and damage 100, a hit 2 units away takes 60.
+            var hitPoints = 1F - Mathf.Clamp01((distance / this.explosionRadius));
+            hitPoints *= this.explosionDamage;
+            // SendMessageUpwards lets a receiver on any parent of the hit collider take the
+            // damage, and objects without a receiver are ignored.
+            hit.SendMessageUpwards("ApplyDamage", hitPoints, SendMessageOptions.DontRequireReceiver);
+            // The offset from the blast to the hit is sent after the damage, so a receiver
+            // that dies this frame still gets it before its delayed detonation.
+            hit.SendMessageUpwards("SetExplosionPos", direction, SendMessageOptions.DontRequireReceiver);
         }
         if (sound)
         {
