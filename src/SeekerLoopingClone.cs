@@ -48,8 +48,8 @@ public class SeekerLoopingClone : MonoBehaviour
 	private object terrain;
 
 	/// <summary>
-	/// State codes match SeekerLoopingOfficer's, so comparing officerComp.GetState() with 7 means
-	/// the officer reached ENDWAYPOINTREACHED. NEXTWAYPOINT is never assigned, so it stays 0.
+	/// State codes match SeekerLoopingOfficer's, so officerComp.GetState() is compared with this
+	/// class's ENDWAYPOINTREACHED. NEXTWAYPOINT is never assigned, so it stays 0.
 	/// </summary>
 	public SeekerLoopingClone()
 	{
@@ -105,7 +105,7 @@ public class SeekerLoopingClone : MonoBehaviour
 	{
 		// Once the officer has stopped at its last waypoint, every follower switches to firing,
 		// whatever it was doing this frame.
-		if (RuntimeServices.EqualityOperator(officerComp.GetState(), 7))
+		if (RuntimeServices.EqualityOperator(officerComp.GetState(), ENDWAYPOINTREACHED))
 		{
 			Debug.Log("officer end reached, clone firing");
 			seekState = FIRING;
