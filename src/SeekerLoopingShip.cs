@@ -274,8 +274,8 @@ public class SeekerLoopingShip : MonoBehaviour
 		// smooth. With smooth at 0 it never turns.
 		Vector3 lookDirection = target - gameObject.transform.position;
 		lookDirection.y = 0;
-		Quaternion quaternion = Quaternion.LookRotation(lookDirection);
-		gameObject.transform.rotation = Quaternion.Slerp(gameObject.transform.rotation, quaternion, smooth * Time.deltaTime);
+		Quaternion targetRotation = Quaternion.LookRotation(lookDirection);
+		gameObject.transform.rotation = Quaternion.Slerp(gameObject.transform.rotation, targetRotation, smooth * Time.deltaTime);
 	}
 
 	public virtual void SetWaypoint(GameObject[] points)

@@ -155,12 +155,11 @@ public class SharkBoatGuy : MonoBehaviour
 			target = landingPoints[3].position;
 			seekState = NEXTWAYPOINT;
 		}
-		// Snaps to the ground each frame; the local shadows the field holding the terrain base
-		// height.
-		float terrainHeight = Terrain.activeTerrain.SampleHeight(transform.position)+this.terrainHeight;
+		// Snaps to the ground each frame, the sampled height raised by the terrain's base height.
+		float height = Terrain.activeTerrain.SampleHeight(transform.position)+terrainHeight;
 		Vector3 position;
 		position = transform.position;
-		position.y = terrainHeight;
+		position.y = height;
 		transform.position = position;
 		rigidbody.velocity = velocity;
 		// Targets are levelled to the body's own height so LookAt only turns about the vertical
