@@ -66,7 +66,6 @@ public class PlayerGun : MonoBehaviour {
 	public void PlayerFire () {
 		
 		int power;	
-		Transform myTransform;// holds the transform of the current gameobject
 		Rigidbody instantiatedProjectile;
 		Object effect;	//holds the effect object to be instantiated
 		
@@ -76,7 +75,6 @@ public class PlayerGun : MonoBehaviour {
 			// shot at t=3 blocks the next one until after t=3.5.
 			if (Time.time > reloadTime + lastShot && ammoCount>0){
 				
-				myTransform = transform;
 				instantiatedProjectile = Instantiate(projectile,gun.transform.position,transform.rotation) as Rigidbody;		//instantiate the cannon ball
 				effect = Instantiate(fireEffect,gun.transform.position,barrel.rotation);	//instantiate the effect														
 				Destroy(effect,3);	//destroy the effect after three seconds
