@@ -193,7 +193,7 @@ public class SeekerLoopingBoat : MonoBehaviour
                 this.velocity = this.moveDirection.normalized * this.speed;
                 this.seekState = this.NEXTWAYPOINT;
             }
-            if (RuntimeServices.EqualityOperator(seekState, ENDWAYPOINTREACHED)) 
+            else if (RuntimeServices.EqualityOperator(seekState, ENDWAYPOINTREACHED)) 
             {
                 // elapsedTime is measured from the last unload, not from the last frame, so
                 // subtracting it every frame drains spawnTime faster and faster.
